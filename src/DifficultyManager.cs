@@ -1,0 +1,50 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class DifficultyManager : MonoBehaviour
+{
+    private List<GameObject> currentDifficultyPaths;
+
+    public GameObject normalDifficultyPaths;
+    public GameObject laneSwitchDifficultyPaths;
+
+    public int diffuclty1Cap;
+    public int diffuclty2Cap;
+    private int pathCount;
+
+    public int currentDifficulty;
+
+    void Start()
+    {
+        // Play always starts at the first difficulty group, whatever value the inspector holds.
+        currentDifficulty = 0;
+    }
+
+    public GameObject GetNormalDiffPath()
+    {
+        // Each child of the root is one difficulty tier, and each tier's children are the path
+        // prefabs to pick from.
+        GameObject tempPaths = normalDifficultyPaths.transform.GetChild(currentDifficulty).gameObject;
+        // With int arguments the max is exclusive, so this picks from index 0 to childCount minus
+        // 2.
+        int randomIndex = Random.Range(0, tempPaths.transform.childCount - 1);
+
+        return tempPaths.transform.GetChild(randomIndex).gameObject;
+    }
+
+    public GameObject GetLaneSwitchDiffPath()
+    {
+        GameObject tempPaths = normalDifficultyPaths.transform.GetChild(currentDifficulty).gameObject;
+        int randomIndex = Random.Range(0, tempPaths.transform.childCount - 1);
+
+        return tempPaths.transform.GetChild(randomIndex).gameObject;
+    }
+
+    public void ChangeDifficulty()
+    {
+        // Clamps at the last tier, so calling this repeatedly stays on the hardest tier.
+        if (currentDifficulty != normalDifficultyPaths.transform.childCount - 1)
+            currentDifficulty++;
+    }
+
+}

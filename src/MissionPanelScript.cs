@@ -1,0 +1,196 @@
+using System;
+using System.Collections.Generic;
+using SmartLocalization;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Shows the three mission slots with their remaining counts and skip buttons, plus the letter word
+/// and the mission level.
+/// </summary>
+public class MissionPanelScript : MonoBehaviour
+{
+	LanguageManager languageManager;
+    public MissionManager missionManager;
+
+    public List<Text> txt;
+    public List<GameObject> buttons;
+    public List<GameObject> buttonsSkip;
+    public GameObject tick;
+    public GameObject skip;
+
+    public Text WordText;
+    public Text missionlevel;
+
+    public LetterSystem letterSystem;
+    public GameObject dailyMissionCompleteImage;
+    public GameObject dailyMissionBonusRewardImage;
+
+
+    private GameControllerScript gameController;
+
+    private void Start()
+    {
+        gameController = GetComponent<GameControllerScript>();
+    }
+
+    private string SelectMissionDescription(int missionType)
+    {
+        switch (missionType)
+        {
+            case 1:
+                return languageManager.GetTextValue("MISSIONJUMP");
+            case 2:
+                return languageManager.GetTextValue("MISSIONRUN");
+            case 3:
+                return languageManager.GetTextValue("MISSIONFLY");
+            case 4:
+                return languageManager.GetTextValue("MISSIONCOLLECT");
+            case 5:
+                return languageManager.GetTextValue("MISSIONINVISIBLE");
+            case 6:
+                return languageManager.GetTextValue("MISSIONBUY"); 
+            case 7:
+                return languageManager.GetTextValue("MISSIONUPGRADE");
+            case 8:
+                return languageManager.GetTextValue("MISSIONSLIDE");
+            case 9:
+                return languageManager.GetTextValue("MISSIONMAGNET");
+            case 10:
+                return languageManager.GetTextValue("MISSIONSLOW");
+            case 11:
+                return languageManager.GetTextValue("MISSIONSHIELD");
+            case 12:
+                return languageManager.GetTextValue("MISSIONBLACK");
+            default:
+                return string.Empty;
+        }
+    }
+
+
+    /// <summary>
+    /// Skipping costs 200 coins. Nothing happens when the player has fewer.
+    /// </summary>
+    public void SkipMissionButton(int x)
+    {
+        if (gameController.gamePref.coinCount >= 200)
+        {
+            // Case 1 shows the skip variant, and the lines after it hide both buttons, so a
+            // replaced mission shows no skip option, in line with skippable being false.
+            UpdateButton(x, 1);
+            buttons[x].GetComponent<Button>().interactable = false;
+            buttons[x].gameObject.SetActive(false);
+            buttonsSkip[x].gameObject.SetActive(false);
+            missionManager.SkipMission(x);
+            UpdateTextField(x);
+            gameController.gamePref.coinCount -= 200;
+        }
+    }
+
+    /// <summary>
+    /// Assigns languageManager here because SelectMissionDescription in this class reads it.
+    /// </summary>
+    void UpdateTextField(int x)
+    {
+		languageManager = LanguageManager.Instance;
+        Debug.Log("Mission index: " + x + "MC: " + missionManager.missionPlayerPref.selectedMissions.Count);
+
+        var missionDescription = SelectMissionDescription(missionManager.missionPlayerPref.selectedMissions[x].type);
+
+
+        txt[x].text = missionManager.missionPlayerPref.selectedMissions[x].updatedMissionDescription;
+
+        if (!missionManager.missionPlayerPref.selectedMissions[x].completed)
+        {
+			string tempText = languageManager.GetTextValue("TOGO");
+			// The first child of each text field shows how many are left, e.g. target 150 with
+			// count 40 shows "110" followed by the localized suffix.
+			txt[x].transform.GetChild(0).GetComponent<Text>().text =
+                (missionManager.missionPlayerPref.selectedMissions[x].parameter -
+                 missionManager.missionPlayerPref.selectedMissions[x].count) + " " + tempText; 
+        }
+        else
+        {
+            txt[x].transform.GetChild(0).GetComponent<Text>().text = string.Empty;
+        }
+    }
+
+    private void UpdateButton(int x, int missionCase)
+    {
+        if (missionCase == 0)
+        {
+            buttonsSkip[x].gameObject.SetActive(false);
+            buttons[x].GetComponent<Image>().sprite = tick.GetComponent<Image>().sprite;
+        }
+        else if (missionCase == 1)
+        {
+            buttons[x].GetComponent<Image>().sprite = skip.GetComponent<Image>().sprite;
+            buttons[x].gameObject.SetActive(false);
+            buttonsSkip[x].gameObject.SetActive(true);
+        }
+    }
+
+    /// <summary>
+    /// Builds the next set first when all three missions are done, so the slots below read the new
+    /// missions. Requires exactly three selected missions and three UI slots.
+    /// </summary>
+    public void UpdateFields()
+    {
+        if (missionManager.missionPlayerPref.createNewMissionSet)
+        {
+            missionManager.missionPlayerPref.createNewMissionSet = false;
+            missionManager.missionPlayerPref = new MissionPlayerPref();
+            missionManager.CreateMissionSet();
+        }
+
+        for (int i = 0; i < 3; i++)
+        {
+            buttons[i].GetComponent<Button>().interactable = true;
+            buttonsSkip[i].gameObject.SetActive(false);
+            UpdateTextField(i);
+            if (missionManager.missionPlayerPref.selectedMissions[i].completed)
+            {
+                UpdateButton(i, 0);
+                buttons[i].GetComponent<Button>().enabled = false;
+            }
+            else
+            {
+                UpdateButton(i, 1);
+                if (!missionManager.missionPlayerPref.selectedMissions[i].skippable)
+                {
+                    buttons[i].gameObject.SetActive(false);
+                    buttonsSkip[i].gameObject.SetActive(false);
+                }
+            }
+        }
+
+        
+        Debug.Log(letterSystem.wordPanelText.text);
+        string word = letterSystem.wordPanelText.text;
+        // Keeps only the text after the first ">" and opens a new color tag on it, e.g.
+        // "<color=#x>AB" becomes the fixed color followed by "AB".
+        if (word.Contains(">"))
+        {
+            int originalLength = 0;
+            for (int i = 0; i < word.Length; i++)
+            {
+                if (word.Substring(i,1) == ">")
+                    break;
+                originalLength++;
+            }
+
+            word = "<color=#FF8425FF>" + word.Substring(originalLength+1, word.Length - originalLength - 1);
+            WordText.text = word;
+        }
+        else
+            WordText.text = letterSystem.wordPanelText.text;
+        
+        missionlevel.text = "x" + missionManager.gameController.gamePref.missionLevel.ToString();
+        
+        if (letterSystem.isWordCompleted)
+        {
+            dailyMissionCompleteImage.SetActive(true);
+            dailyMissionBonusRewardImage.SetActive(false);
+        }
+    }
+}

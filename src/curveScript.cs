@@ -1,0 +1,69 @@
+using UnityEngine;
+
+[ExecuteInEditMode]
+public class curveScript : MonoBehaviour {
+
+    public GameObject parent;
+    public BansheeGz.BGSpline.Components.BGCcMath obj;
+    public float distance;
+    public int count;
+    private int countTemp=1;
+
+    private float xDistance;
+    bool flag1 = true;
+
+    public GameObject coin;
+	
+	// Update is called once per frame
+	void Update () {
+        obj = GetComponent<BansheeGz.BGSpline.Components.BGCcMath>();
+
+        distance=obj.GetDistance();
+
+        if (count!=0)
+        {
+            clear();
+            xDistance = distance / (count + 1);
+
+            
+            deneme();
+        }
+        else
+        {
+            clear();
+        }
+        
+    }
+
+    void deneme()
+    {
+       float distanceBetweenCoins=distance/2;
+
+        for (int i = 0; i < (count + 1); i++)
+        {
+            if (i == 0)
+            {
+                continue;
+            }
+           Vector3 pos=obj.CalcPositionByDistance(xDistance * ((float)i), false);            
+
+            Debug.Log(pos);
+
+            GameObject newCoin = Instantiate(coin, pos,Quaternion.identity);
+            newCoin.transform.SetParent(parent.transform);
+
+        }
+    }
+
+    void clear()
+    {
+        int childCount = parent.transform.childCount;
+        
+        for (int i = 0; i <= childCount - 1; i++)
+        {
+            DestroyImmediate(parent.gameObject.transform.GetChild(0).gameObject);
+        }
+    }
+
+    
+}
