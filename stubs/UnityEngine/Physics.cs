@@ -1,0 +1,203 @@
+// Stand-in for the Unity engine's physics: colliders tested by their world axis-aligned bounds,
+// Rigidbodies moved by their velocity (no forces, no gravity), trigger and collision messages on
+// the first step a pair overlaps, and Physics.OverlapSphere. Not Unity: a plain replacement.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    [Flags]
+    public enum RigidbodyConstraints
+    {
+        None = 0,
+        FreezePositionX = 2,
+        FreezePositionY = 4,
+        FreezePositionZ = 8,
+        FreezeRotationX = 16,
+        FreezeRotationY = 32,
+        FreezeRotationZ = 64,
+        FreezePosition = 14,
+        FreezeRotation = 112,
+        FreezeAll = 126
+    }
+
+    public struct LayerMask
+    {
+        public int value;
+
+        public static implicit operator int(LayerMask mask) { return mask.value; }
+        public static implicit operator LayerMask(int value) { return new LayerMask { value = value }; }
+    }
+
+    public class Rigidbody : Component
+    {
+        public Vector3 velocity;
+        public bool isKinematic;
+        public RigidbodyConstraints constraints;
+
+        public void Sleep() { velocity = Vector3.zero; }
+    }
+
+    public class Collision
+    {
+        public GameObject gameObject { get; internal set; }
+    }
+
+    public class Collider : Component
+    {
+        public bool enabled = true;
+        public bool isTrigger;
+        public Vector3 center;
+
+        internal virtual Vector3 LocalHalfSize { get { return Vector3.zero; } }
+
+        internal Rigidbody attachedRigidbody
+        {
+            get
+            {
+                for (Transform t = transform; t != null; t = t.parent)
+                {
+                    Rigidbody rb = t.gameObject.GetComponent<Rigidbody>();
+                    if (rb) return rb;
+                }
+                return null;
+            }
+        }
+
+        /// <summary>The world axis-aligned box around the collider's local box.</summary>
+        internal void Bounds(out Vector3 min, out Vector3 max)
+        {
+            Vector3 h = LocalHalfSize;
+            min = new Vector3(float.MaxValue, float.MaxValue, float.MaxValue);
+            max = new Vector3(float.MinValue, float.MinValue, float.MinValue);
+            for (int i = 0; i < 8; i++)
+            {
+                Vector3 corner = center + new Vector3((i & 1) == 0 ? -h.x : h.x, (i & 2) == 0 ? -h.y : h.y, (i & 4) == 0 ? -h.z : h.z);
+                Vector3 w = transform.TransformPoint(corner);
+                min = new Vector3(Math.Min(min.x, w.x), Math.Min(min.y, w.y), Math.Min(min.z, w.z));
+                max = new Vector3(Math.Max(max.x, w.x), Math.Max(max.y, w.y), Math.Max(max.z, w.z));
+            }
+        }
+    }
+
+    public class BoxCollider : Collider
+    {
+        public Vector3 size = Vector3.one;
+
+        internal override Vector3 LocalHalfSize { get { return size * 0.5f; } }
+    }
+
+    public class SphereCollider : Collider
+    {
+        public float radius = 0.5f;
+
+        internal override Vector3 LocalHalfSize { get { return new Vector3(radius, radius, radius); } }
+    }
+
+    public class CapsuleCollider : Collider
+    {
+        public float radius = 0.5f;
+        public float height = 2f;
+
+        internal override Vector3 LocalHalfSize { get { return new Vector3(radius, Math.Max(radius, height * 0.5f), radius); } }
+    }
+
+    public static class Physics
+    {
+        static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+
+        static List<Collider> ActiveColliders()
+        {
+            List<Collider> list = new List<Collider>();
+            foreach (GameObject root in Engine.RootObjects()) Collect(root.transform, list);
+            return list;
+        }
+
+        static void Collect(Transform t, List<Collider> list)
+        {
+            if (!t.gameObject.activeInHierarchy) return;
+            foreach (Component c in t.gameObject.components)
+                if (c is Collider col && col.enabled && !col.destroyed) list.Add(col);
+            foreach (Transform child in t.children.ToArray()) Collect(child, list);
+        }
+
+        static bool Overlap(Collider a, Collider b)
+        {
+            a.Bounds(out Vector3 amin, out Vector3 amax);
+            b.Bounds(out Vector3 bmin, out Vector3 bmax);
+            return amin.x <= bmax.x && amax.x >= bmin.x && amin.y <= bmax.y && amax.y >= bmin.y && amin.z <= bmax.z && amax.z >= bmin.z;
+        }
+
+        /// <summary>One fixed step: moves the bodies, then sends the messages of new overlaps.</summary>
+        internal static void Step()
+        {
+            List<Collider> colliders = ActiveColliders();
+            HashSet<Rigidbody> moved = new HashSet<Rigidbody>();
+            foreach (Collider c in colliders)
+            {
+                Rigidbody rb = c.attachedRigidbody;
+                if (rb == null || rb.isKinematic || !moved.Add(rb)) continue;
+                Vector3 v = rb.velocity * Time.fixedDeltaTime;
+                if ((rb.constraints & RigidbodyConstraints.FreezePositionX) != 0) v.x = 0f;
+                if ((rb.constraints & RigidbodyConstraints.FreezePositionY) != 0) v.y = 0f;
+                if ((rb.constraints & RigidbodyConstraints.FreezePositionZ) != 0) v.z = 0f;
+                rb.transform.position = rb.transform.position + v;
+            }
+            HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
+            List<(Collider, Collider)> entered = new List<(Collider, Collider)>();
+            for (int i = 0; i < colliders.Count; i++)
+            {
+                for (int j = i + 1; j < colliders.Count; j++)
+                {
+                    Collider a = colliders[i], b = colliders[j];
+                    Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+                    if ((ra == null && rb == null) || ra == rb || !Overlap(a, b)) continue;
+                    now.Add((a, b));
+                    if (!touching.Contains((a, b))) entered.Add((a, b));
+                }
+            }
+            touching = now;
+            foreach ((Collider a, Collider b) in entered)
+            {
+                if (!a || !b) continue;
+                if (a.isTrigger || b.isTrigger)
+                {
+                    Notify(a.gameObject, "OnTriggerEnter", b);
+                    Notify(b.gameObject, "OnTriggerEnter", a);
+                }
+                else
+                {
+                    Notify(a.gameObject, "OnCollisionEnter", new Collision { gameObject = b.gameObject });
+                    Notify(b.gameObject, "OnCollisionEnter", new Collision { gameObject = a.gameObject });
+                }
+            }
+        }
+
+        static void Notify(GameObject go, string message, object argument)
+        {
+            if (!go) return;
+            foreach (Component c in go.components.ToArray())
+                if (c is MonoBehaviour mb && mb.awoken && !mb.destroyed) Engine.Send(mb, message, argument);
+        }
+
+        public static Collider[] OverlapSphere(Vector3 position, float radius)
+        {
+            return OverlapSphere(position, radius, -1);
+        }
+
+        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
+        {
+            List<Collider> result = new List<Collider>();
+            foreach (Collider c in ActiveColliders())
+            {
+                if ((layerMask & (1 << c.gameObject.layer)) == 0) continue;
+                c.Bounds(out Vector3 min, out Vector3 max);
+                Vector3 closest = new Vector3(Mathf.Clamp(position.x, min.x, max.x), Mathf.Clamp(position.y, min.y, max.y), Mathf.Clamp(position.z, min.z, max.z));
+                if (Vector3.Distance(closest, position) <= radius) result.Add(c);
+            }
+            return result.ToArray();
+        }
+
+        internal static void Reset() { touching.Clear(); }
+    }
+}
