@@ -139,7 +139,7 @@ public class Host
         Engine.RunFrame();
     }
 
-    /// <summary>What the screen shows, in the format of the screen command.</summary>
+    /// <summary>What the screen shows, in the format of the screen command; a fully transparent text or image shows nothing.</summary>
     public static string ScreenText()
     {
         StringWriter ui = new StringWriter(), meshes = new StringWriter(), sounds = new StringWriter(), player = new StringWriter();
@@ -153,7 +153,8 @@ public class Host
         Text text = go.GetComponent<Text>();
         Image image = go.GetComponent<Image>();
         Button button = go.GetComponent<Button>();
-        if ((text != null || image != null || button != null) && OnScreen(go))
+        bool seen = button != null || (text != null && text.color.a > 0f) || (text == null && image != null && image.color.a > 0f);
+        if (seen && OnScreen(go))
         {
             if (button != null) ui.WriteLine(go.name + (button.interactable && button.enabled ? " [button]" : " [button, not clickable]"));
             else if (text != null) ui.WriteLine(go.name + ": " + text.text);
