@@ -1,17 +1,19 @@
 // The host's scenes, built in code with the fewest objects the scripts need: no level design,
-// blank art. Scene 0: the splash. Scene 2: the comic and its loading screen.
+// blank art. Scene 0: the splash. Scene 1: the game (GameScene.cs). Scene 2: the comic and its
+// loading screen.
 using System;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-public static class Scenes
+public static partial class Scenes
 {
     public static void Register()
     {
         Host.pointerHandlers.Clear();
         SceneManager.RegisterScene(0, "SplashScreen", BuildSplash);
+        SceneManager.RegisterScene(1, "GameScene", BuildGame);
         SceneManager.RegisterScene(2, "ComicScene", BuildComic);
     }
 

@@ -147,17 +147,23 @@ namespace UnityEngine
 
         static IEnumerable<MonoBehaviour> ActiveBehaviours()
         {
-            List<MonoBehaviour> list = new List<MonoBehaviour>();
+            return ActiveComponents<MonoBehaviour>().FindAll(mb => mb.enabled && mb.awoken);
+        }
+
+        /// <summary>The components of type T on active objects, in hierarchy order.</summary>
+        internal static List<T> ActiveComponents<T>() where T : Component
+        {
+            List<T> list = new List<T>();
             foreach (Transform root in roots.ToArray()) Collect(root, list);
             return list;
         }
 
-        static void Collect(Transform t, List<MonoBehaviour> list)
+        static void Collect<T>(Transform t, List<T> list) where T : Component
         {
             if (!t.gameObject.activeInHierarchy) return;
             foreach (Component c in t.gameObject.components)
-                if (c is MonoBehaviour mb && mb.enabled && mb.awoken && !mb.destroyed) list.Add(mb);
-            foreach (Transform child in t.children) Collect(child, list);
+                if (c is T match && !c.destroyed) list.Add(match);
+            foreach (Transform child in t.children.ToArray()) Collect(child, list);
         }
 
         static void RunStarts()

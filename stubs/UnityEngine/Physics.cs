@@ -108,17 +108,7 @@ namespace UnityEngine
 
         static List<Collider> ActiveColliders()
         {
-            List<Collider> list = new List<Collider>();
-            foreach (GameObject root in Engine.RootObjects()) Collect(root.transform, list);
-            return list;
-        }
-
-        static void Collect(Transform t, List<Collider> list)
-        {
-            if (!t.gameObject.activeInHierarchy) return;
-            foreach (Component c in t.gameObject.components)
-                if (c is Collider col && col.enabled && !col.destroyed) list.Add(col);
-            foreach (Transform child in t.children.ToArray()) Collect(child, list);
+            return Engine.ActiveComponents<Collider>().FindAll(c => c.enabled);
         }
 
         static bool Overlap(Collider a, Collider b)
@@ -131,18 +121,16 @@ namespace UnityEngine
         /// <summary>One fixed step: moves the bodies, then sends the messages of new overlaps.</summary>
         internal static void Step()
         {
-            List<Collider> colliders = ActiveColliders();
-            HashSet<Rigidbody> moved = new HashSet<Rigidbody>();
-            foreach (Collider c in colliders)
+            foreach (Rigidbody rb in Engine.ActiveComponents<Rigidbody>())
             {
-                Rigidbody rb = c.attachedRigidbody;
-                if (rb == null || rb.isKinematic || !moved.Add(rb)) continue;
+                if (rb.isKinematic) continue;
                 Vector3 v = rb.velocity * Time.fixedDeltaTime;
                 if ((rb.constraints & RigidbodyConstraints.FreezePositionX) != 0) v.x = 0f;
                 if ((rb.constraints & RigidbodyConstraints.FreezePositionY) != 0) v.y = 0f;
                 if ((rb.constraints & RigidbodyConstraints.FreezePositionZ) != 0) v.z = 0f;
                 rb.transform.position = rb.transform.position + v;
             }
+            List<Collider> colliders = ActiveColliders();
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
             List<(Collider, Collider)> entered = new List<(Collider, Collider)>();
             for (int i = 0; i < colliders.Count; i++)
