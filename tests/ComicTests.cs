@@ -28,7 +28,7 @@ public class ComicTests
         Assert.True(host.Click("nextButton"));
         Assert.NotNull(GameObject.Find("loadingPanel"));
         Engine.RunSeconds(3.1f);
-        Assert.Equal(1, SceneManager.lastRequestedIndex);
+        Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
     }
 
     [Fact]
@@ -39,13 +39,14 @@ public class ComicTests
         Engine.RunSeconds(0.5f);
         Assert.True(host.Click("skipButton"));
         Assert.Equal("LOADING...", TextOf("loadingText"));
-        List<int> percents = new List<int> { int.Parse(TextOf("timerText").TrimStart('%')) };
-        while (SceneManager.lastRequestedIndex != 1 && percents.Count < 600)
+        Text timer = GameObject.Find("timerText").GetComponent<Text>();
+        List<int> percents = new List<int> { int.Parse(timer.text.TrimStart('%')) };
+        while (SceneManager.GetActiveScene().buildIndex != 1 && percents.Count < 600)
         {
             Engine.RunFrame();
-            percents.Add(int.Parse(TextOf("timerText").TrimStart('%')));
+            percents.Add(int.Parse(timer.text.TrimStart('%')));
         }
-        Assert.Equal(1, SceneManager.lastRequestedIndex);
+        Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
         Assert.Equal(0, percents[0]);
         Assert.Equal(100, percents[percents.Count - 1]);
         for (int i = 1; i < percents.Count; i++) Assert.True(percents[i] >= percents[i - 1]);

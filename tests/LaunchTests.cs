@@ -10,13 +10,13 @@ public class LaunchTests
         Play.FreshSave();
         Play.Start(0);
         Engine.RunSeconds(1.9f);
-        Assert.Equal(-1, SceneManager.lastRequestedIndex);
+        Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
         Engine.RunSeconds(0.2f);
-        Assert.Equal(2, SceneManager.lastRequestedIndex);
+        Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
         Assert.Equal(1, PlayerPrefs.GetInt("ShowComic"));
 
         Play.Start(0);
         Engine.RunSeconds(2.1f);
-        Assert.Equal(1, SceneManager.lastRequestedIndex);
+        Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
     }
 }

@@ -30,6 +30,40 @@ public static class Play
         return host;
     }
 
+    /// <summary>Scene 1 on a fresh save past the comic, with GamePref.dat as <paramref name="edit"/> leaves it and the
+    /// missions given, after a second of frames.</summary>
+    public static Host Menu(Action<GamePref> edit = null, MissionPlayerPref missions = null)
+    {
+        FreshSave();
+        PlayerPrefs.SetInt("ShowComic", 1);
+        if (missions != null) File.WriteAllText(Path.Combine(Application.persistentDataPath, "Missions.dat"), JsonUtility.ToJson(missions));
+        if (edit != null)
+        {
+            GamePref pref = new GamePref();
+            pref.InitializeBoostDurations();
+            edit(pref);
+            File.WriteAllText(Path.Combine(Application.persistentDataPath, "GamePref.dat"), JsonUtility.ToJson(pref));
+        }
+        Host host = Start(1);
+        Engine.RunSeconds(1f);
+        return host;
+    }
+
+    /// <summary>Quits the player, so the scripts save, and starts scene 1 again.</summary>
+    public static Host Restart()
+    {
+        Engine.Quit();
+        Host host = Start(1);
+        Engine.RunSeconds(1f);
+        return host;
+    }
+
+    public static GameControllerScript Game() { return GameObject.Find("InGameSystemScripts").GetComponent<GameControllerScript>(); }
+
+    public static MissionManager Missions() { return GameObject.Find("MissionManager").GetComponent<MissionManager>(); }
+
+    public static string Text(string name) { return GameObject.Find(name).GetComponent<UnityEngine.UI.Text>().text; }
+
     public static string Log(string folder)
     {
         Debug.Log("");

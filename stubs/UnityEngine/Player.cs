@@ -292,9 +292,6 @@ namespace UnityEngine.SceneManagement
         static int pending = -1;
         static Scene active = new Scene { name = "", buildIndex = -1 };
 
-        /// <summary>Host: the last scene index a script asked for, or -1.</summary>
-        public static int lastRequestedIndex { get; private set; } = -1;
-
         /// <summary>Host: the builder that makes scene <paramref name="index"/> when it loads.</summary>
         public static void RegisterScene(int index, string name, Action build) { scenes[index] = (name, build); }
 
@@ -302,7 +299,6 @@ namespace UnityEngine.SceneManagement
 
         public static void LoadScene(int sceneBuildIndex)
         {
-            lastRequestedIndex = sceneBuildIndex;
             Debug.Log("LoadScene(" + sceneBuildIndex + ")");
             if (!scenes.ContainsKey(sceneBuildIndex))
             {
@@ -326,7 +322,6 @@ namespace UnityEngine.SceneManagement
         /// <summary>Host: loads a scene at once, as the player does with its first scene.</summary>
         public static void LoadFirst(int index)
         {
-            lastRequestedIndex = -1;
             pending = index;
             LoadPending();
         }
@@ -334,7 +329,6 @@ namespace UnityEngine.SceneManagement
         internal static void ResetState()
         {
             pending = -1;
-            lastRequestedIndex = -1;
             active = new Scene { name = "", buildIndex = -1 };
         }
     }
