@@ -101,6 +101,7 @@ public static partial class Scenes
         BuildStore(game, ui, store);
         BuildInGame(game, ui, missions, letters);
         BuildEndPanels(game, ui);
+        BuildRun(game, ui, missions, letters, music, sound);
     }
 
     static void BuildMainMenu(GameControllerScript game, UIManager ui, UnityAdsInitializer ads, MusicManager music, SoundManager sound)

@@ -21,7 +21,7 @@ public class PlayerController : MonoBehaviour
     public Transform allChildObjects;
     public Renderer shadowEffect;
     public SoundManager soundManager;
-    public SoundManager otherSoundManager;
+    public OtherSounds otherSoundManager;
     public float Timer = 0f;
     public Animator playerAnimator;
     public PathDrawSystem drawingSystem;

@@ -17,6 +17,7 @@ public static class Play
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", folder);
         Engine.Reset();
         Scenes.Register();
+        UnityEngine.Random.InitState(7);
         return folder;
     }
 

@@ -111,13 +111,6 @@ namespace UnityEngine
             return Engine.ActiveComponents<Collider>().FindAll(c => c.enabled);
         }
 
-        static bool Overlap(Collider a, Collider b)
-        {
-            a.Bounds(out Vector3 amin, out Vector3 amax);
-            b.Bounds(out Vector3 bmin, out Vector3 bmax);
-            return amin.x <= bmax.x && amax.x >= bmin.x && amin.y <= bmax.y && amax.y >= bmin.y && amin.z <= bmax.z && amax.z >= bmin.z;
-        }
-
         /// <summary>One fixed step: moves the bodies, then sends the messages of new overlaps.</summary>
         internal static void Step()
         {
@@ -131,17 +124,28 @@ namespace UnityEngine
                 rb.transform.position = rb.transform.position + v;
             }
             List<Collider> colliders = ActiveColliders();
+            Dictionary<Collider, (Vector3 min, Vector3 max, Rigidbody body)> boxes = new Dictionary<Collider, (Vector3, Vector3, Rigidbody)>();
+            List<Collider> moving = new List<Collider>();
+            foreach (Collider c in colliders)
+            {
+                c.Bounds(out Vector3 min, out Vector3 max);
+                Rigidbody body = c.attachedRigidbody;
+                boxes[c] = (min, max, body);
+                if (body != null) moving.Add(c);
+            }
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
             List<(Collider, Collider)> entered = new List<(Collider, Collider)>();
-            for (int i = 0; i < colliders.Count; i++)
+            foreach (Collider a in moving)
             {
-                for (int j = i + 1; j < colliders.Count; j++)
+                var ba = boxes[a];
+                foreach (Collider b in colliders)
                 {
-                    Collider a = colliders[i], b = colliders[j];
-                    Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
-                    if ((ra == null && rb == null) || ra == rb || !Overlap(a, b)) continue;
+                    if (a == b) continue;
+                    var bb = boxes[b];
+                    if (bb.body == ba.body || (bb.body != null && now.Contains((b, a)))) continue;
+                    if (ba.min.x > bb.max.x || ba.max.x < bb.min.x || ba.min.y > bb.max.y || ba.max.y < bb.min.y || ba.min.z > bb.max.z || ba.max.z < bb.min.z) continue;
                     now.Add((a, b));
-                    if (!touching.Contains((a, b))) entered.Add((a, b));
+                    if (!touching.Contains((a, b)) && !touching.Contains((b, a))) entered.Add((a, b));
                 }
             }
             touching = now;

@@ -91,11 +91,7 @@ namespace UnityEngine
         bool CanParentTo(Transform newParent)
         {
             for (Transform t = newParent; t != null; t = t.parentTransform)
-                if (t == this)
-                {
-                    Debug.LogError("Cannot set the parent of " + name + " to itself or one of its children.");
-                    return false;
-                }
+                if (t == this) return false;
             return true;
         }
 
