@@ -114,7 +114,7 @@ public static partial class Scenes
     {
         GameObject obstacle = Thing(name, parent, Vector3.zero);
         Typed(obstacle, type);
-        Box(obstacle, new Vector3(0f, 0.75f, 0f), new Vector3(2f, 1.5f, 1f), false);
+        Box(obstacle, new Vector3(0f, 0.75f, 0f), new Vector3(2f, 1.5f, 1f), true);
         Transform coins = Thing("Coins", obstacle.transform, Vector3.zero).transform;
         for (int i = 0; i < 3; i++)
         {
@@ -287,7 +287,7 @@ public static partial class Scenes
             Transform normal = Thing(places[place], paths.normalPaths.transform, Vector3.zero).transform;
             Transform laneSwitch = Thing(places[place], paths.laneSwitchPaths.transform, Vector3.zero).transform;
             Transform turning = Thing(places[place], paths.turningPaths.transform, Vector3.zero).transform;
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < 8; i++)
             {
                 Piece(places[place] + "Normal" + i, 10, PieceLength, pool, 2, 2).transform.SetParent(normal);
                 GameObject switching = Piece(places[place] + "LaneSwitch" + i, 11, PieceLength, pool, 1, 1);

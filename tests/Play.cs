@@ -32,11 +32,12 @@ public static class Play
     }
 
     /// <summary>Scene 1 on a fresh save past the comic, with GamePref.dat as <paramref name="edit"/> leaves it and the
-    /// missions given, after a second of frames.</summary>
-    public static Host Menu(Action<GamePref> edit = null, MissionPlayerPref missions = null)
+    /// missions given, the tutorial done unless asked for, after <paramref name="setup"/> and a second of frames.</summary>
+    public static Host Menu(Action<GamePref> edit = null, MissionPlayerPref missions = null, Action setup = null, bool tutorial = false)
     {
         FreshSave();
         PlayerPrefs.SetInt("ShowComic", 1);
+        if (!tutorial) PlayerPrefs.SetInt("TutorialIsActive", 1);
         if (missions != null) File.WriteAllText(Path.Combine(Application.persistentDataPath, "Missions.dat"), JsonUtility.ToJson(missions));
         if (edit != null)
         {
@@ -46,6 +47,7 @@ public static class Play
             File.WriteAllText(Path.Combine(Application.persistentDataPath, "GamePref.dat"), JsonUtility.ToJson(pref));
         }
         Host host = Start(1);
+        setup?.Invoke();
         Engine.RunSeconds(1f);
         return host;
     }
