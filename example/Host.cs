@@ -47,8 +47,11 @@ public class Host
 
     static float Number(string text) { return float.Parse(text, CultureInfo.InvariantCulture); }
 
+    /// <summary>Inside the screen and not scaled to nothing.</summary>
     static bool OnScreen(GameObject go)
     {
+        Vector3 scale = go.transform.lossyScale;
+        if (scale.x == 0f || scale.y == 0f) return false;
         Vector3 p = go.transform.position;
         return p.x >= 0f && p.x <= Screen.width && p.y >= 0f && p.y <= Screen.height;
     }

@@ -142,6 +142,8 @@ public static partial class Scenes
         PlayerController runner = player.GetComponent<PlayerController>();
         CameraSmoothFollow follow = GameObject.Find("Main Camera").GetComponent<CameraSmoothFollow>();
         player.transform.position = new Vector3(0f, 0.1f, 0f);
+        // Stands for the ground's friction: the runner comes to rest when nothing drives it.
+        player.GetComponent<Rigidbody>().drag = 5f;
         CapsuleCollider capsule = player.GetComponent<CapsuleCollider>();
         capsule.center = new Vector3(0f, 1.1f, 0f);
         capsule.height = 2.08f;

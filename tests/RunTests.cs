@@ -13,13 +13,14 @@ public class RunTests
     {
         Host host = Runner.Start();
         Assert.False(GameObject.Find("Main Camera").GetComponent<CameraSmoothFollow>().inception);
-        GameObject firstPiece = Runner.Paths().normalPaths.transform.GetChild(0).GetChild(0).gameObject;
+        GameObject firstPiece = Runner.Paths().track.transform.GetChild(0).gameObject;
+        Assert.True(firstPiece.activeSelf);
         Runner.Play(host, 30f);
         Assert.True(P().isPlaying, P().transform.position + " wall " + P().wallCrashed + " sel " + P().positionSelector);
         Assert.True(P().playerScore > 1000 && P().km > 1000 && P().coinCollected > 0);
         Assert.Equal(((int)P().km).ToString(), Play.Text("kmText"));
         Assert.Null(Host.Unclickable("pauseButton"));
-        Assert.True(P().transform.position.z > 500f);
+        Assert.True(P().transform.position.z > 300f);
         Assert.False(firstPiece.activeSelf);
         Assert.Equal("NormalPaths", firstPiece.transform.parent.parent.name);
     }

@@ -42,8 +42,8 @@ public static class Runner
             foreach (Transform inner in Active(t.GetChild(i))) yield return inner;
     }
 
-    /// <summary>The nearest active obstacle ahead within range at the lane's x, or null.</summary>
-    static GameObject ObstacleAhead(PlayerController player, float range, float x)
+    /// <summary>The nearest active obstacle between <paramref name="from"/> and range ahead at the lane's x, or null.</summary>
+    static GameObject ObstacleAhead(PlayerController player, float range, float x, float from = 0.5f)
     {
         Vector3 p = player.transform.position;
         p.x = x;
@@ -53,7 +53,7 @@ public static class Runner
             {
                 TypeScript type = t.GetComponent<TypeScript>();
                 float ahead = t.position.z - p.z;
-                if (type != null && type.type >= 200 && ahead > 0.5f && ahead < range && Mathf.Abs(t.position.x - p.x) < 1.6f)
+                if (type != null && type.type >= 200 && ahead > from && ahead < range && Mathf.Abs(t.position.x - p.x) < 1.6f)
                 {
                     range = ahead;
                     nearest = t.gameObject;
@@ -71,7 +71,7 @@ public static class Runner
         {
             int next = player.positionSelector + (player.positionSelector < lane ? 1 : -1);
             bool ground = player.transform.position.y <= 1.3f && !player.playerFlying;
-            if (!player.disableInput && player.positionSelector != lane && (!ground || ObstacleAhead(player, 8f, LaneX[next]) == null)) host.Execute(player.positionSelector < lane ? "key RightArrow" : "key LeftArrow");
+            if (!player.disableInput && player.positionSelector != lane && (!ground || ObstacleAhead(player, 8f, LaneX[next], -1.5f) == null)) host.Execute(player.positionSelector < lane ? "key RightArrow" : "key LeftArrow");
             else if (!player.disableInput && ground && ObstacleAhead(player, 9.5f, player.transform.position.x) != null) host.Execute("key UpArrow");
             else Engine.RunFrame();
         }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's physics: colliders tested by their world axis-aligned bounds,
-// Rigidbodies moved by their velocity (no forces, no gravity), trigger and collision messages on
+// Rigidbodies moved by their velocity (no forces or gravity but drag), trigger and collision messages on
 // the first step a pair overlaps, and Physics.OverlapSphere. Not Unity: a plain replacement.
 using System;
 using System.Collections.Generic;
@@ -31,6 +31,8 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
+        /// <summary>Host: slows the body each step while nothing drives it, as Unity's drag does.</summary>
+        public float drag;
         public Vector3 velocity;
         public bool isKinematic;
         public RigidbodyConstraints constraints;
@@ -117,6 +119,7 @@ namespace UnityEngine
             foreach (Rigidbody rb in Engine.ActiveComponents<Rigidbody>())
             {
                 if (rb.isKinematic) continue;
+                if (rb.drag > 0f) rb.velocity = rb.velocity * (1f / (1f + rb.drag * Time.fixedDeltaTime));
                 Vector3 v = rb.velocity * Time.fixedDeltaTime;
                 if ((rb.constraints & RigidbodyConstraints.FreezePositionX) != 0) v.x = 0f;
                 if ((rb.constraints & RigidbodyConstraints.FreezePositionY) != 0) v.y = 0f;
