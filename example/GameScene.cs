@@ -393,6 +393,12 @@ public static partial class Scenes
         GameObject preEnd = UI("preEndPanel", canvas, 540f, 960f);
         ui.youalmostdid = Label("youalmostdid", preEnd.transform, 540f, 1500f);
         ui.doyouwanttocont = Label("doyouwanttocont", preEnd.transform, 540f, 1400f);
+        PreEndScreenTimer timer = preEnd.AddComponent<PreEndScreenTimer>();
+        timer.gameController = game;
+        timer.duration = 5f;
+        timer.continueText = Label("continueText", preEnd.transform, 540f, 1250f);
+        timer.barImage = Picture("preEndBar", preEnd.transform, 540f, 1150f).gameObject;
+        Clickable("UpTimer", preEnd.transform, 540f, 600f, timer.UpTimer);
         Button useGem = Clickable("useGemButton", preEnd.transform, 300f, 900f, game.ConsumeGemAndContinue);
         ui.usegem = Label("usegem", useGem.transform, 300f, 930f);
         game.gemConsumptionText = Label("gemConsumptionText", useGem.transform, 300f, 870f, "GEM");
@@ -400,6 +406,20 @@ public static partial class Scenes
         game.showAdButton = Clickable("showAdButton", preEnd.transform, 780f, 900f, () => game.WatchVideo(true)).gameObject;
         preEnd.SetActive(false);
         game.preEndPanel = preEnd;
+
+        GameObject continuePanel = UI("ContinuePanel", canvas, 540f, 960f);
+        ContinueLevelController counter = continuePanel.AddComponent<ContinueLevelController>();
+        counter.counterText = Label("counterText", continuePanel.transform, 540f, 1000f);
+        GameObject countDown = UI("countDown", canvas, 540f, 1100f);
+        CountDownScript countDownScript = countDown.AddComponent<CountDownScript>();
+        countDownScript.gameController = game;
+        countDownScript.timeCap = 0.75f;
+        countDownScript.Image3 = Picture("Image3", countDown.transform, 540f, 1100f).gameObject;
+        countDownScript.Image2 = Picture("Image2", countDown.transform, 540f, 1100f).gameObject;
+        countDownScript.Image1 = Picture("Image1", countDown.transform, 540f, 1100f).gameObject;
+        countDownScript.ImageGO = Picture("ImageGO", countDown.transform, 540f, 1100f).gameObject;
+        foreach (GameObject image in new[] { countDownScript.Image3, countDownScript.Image2, countDownScript.Image1, countDownScript.ImageGO }) image.SetActive(false);
+        game.countDownScript = countDownScript;
 
         GameObject highScore = Clickable("highScorePanel", canvas, 540f, 960f, game.CheckActivateEndScreenMenuUI).gameObject;
         Label("highScoreValue", highScore.transform, 540f, 1000f);
@@ -413,8 +433,51 @@ public static partial class Scenes
         game.loadingPanel = loading;
 
         GameObject blackBox = UI("blackBoxCanvas", canvas, 540f, 960f);
+        Clickable("OpenBlackBox", blackBox.transform, 540f, 960f, null);
+        blackBox.AddComponent<Animator>();
+        blackBox.AddComponent<SpriteRenderer>();
+        blackBox.AddComponent<FadeInOut>().isBlackBox = true;
+        BlackBoxActivator box = blackBox.AddComponent<BlackBoxActivator>();
+        box.transform.GetChild(0).GetComponent<Button>().onClick.AddListener(box.OpenBlackBox);
+        box.currentGifts = Resources.Load<GiftScriptableObject>("Gifts");
+        box.missionManager = game.missionManager;
+        box.particle = UI("particle", blackBox.transform, 540f, 960f);
+        box.particle.SetActive(false);
+        box.giftParentObject = UI("giftParent", blackBox.transform, 540f, 700f).transform;
+        box.positions = UI("giftPositions", blackBox.transform, 540f, 700f).transform;
+        UI("giftSpot", UI("giftRow", box.positions, 540f, 700f).transform, 540f, 700f);
+        box.giftObject = Clickable("gift", blackBox.transform, 540f, 700f, null).gameObject;
+        Label("giftCount", box.giftObject.transform, 540f, 650f);
+        box.giftObject.SetActive(false);
+        box.shieldSprite = new Sprite { name = "shieldGift" };
+        box.slowMotionSprite = new Sprite { name = "slowMotionGift" };
+        box.coinDoublerSprite = new Sprite { name = "coinDoublerGift" };
+        box.coinSprite = new Sprite { name = "coinGift" };
+        box.gemSprite = new Sprite { name = "gemGift" };
         blackBox.SetActive(false);
         game.blackBoxCanvas = blackBox;
-        game.missionManager.blackBoxActivator = blackBox.AddComponent<BlackBoxActivator>();
+        game.missionManager.blackBoxActivator = box;
+
+        GameObject rate = UI("RateUsManager", null, 0f, 0f);
+        RateUsController rateUs = rate.AddComponent<RateUsController>();
+        rateUs.isPersistant = true;
+        rateUs.rateUsPanel = UI("rateUsPanel", rate.transform, 540f, 960f);
+        rateUs.rateUsText = Label("rateUsText", rateUs.rateUsPanel.transform, 540f, 1200f);
+        rateUs.rateUsTextEN = "Do you like the game? Rate us!";
+        rateUs.rateUsTextTR = "Oyunu sevdin mi? Bizi değerlendir!";
+        rateUs.okButtonTextEN = "OK";
+        rateUs.okButtonTextTR = "TAMAM";
+        rateUs.activeImage = new Sprite { name = "starOn" };
+        rateUs.passiveImage = new Sprite { name = "starOff" };
+        rateUs.rateButtons = UI("rateButtons", rateUs.rateUsPanel.transform, 540f, 1000f).transform;
+        for (int i = 0; i < 5; i++)
+        {
+            int stars = i + 1;
+            Clickable("star" + stars, rateUs.rateButtons, 300f + 120f * i, 1000f, () => rateUs.SetStar(stars));
+        }
+        rateUs.okButtonText = Label("okButtonText", Clickable("RateIndex", rateUs.rateUsPanel.transform, 540f, 800f, rateUs.RateIndex).transform, 540f, 800f);
+        Clickable("CloseRateUsPanel", rateUs.rateUsPanel.transform, 900f, 1400f, rateUs.CloseRateUsPanel);
+        rateUs.rateUsPanel.transform.localScale = Vector3.zero;
+        new GameObject("Firebase").AddComponent<FirebaseDataController>();
     }
 }

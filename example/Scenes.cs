@@ -58,6 +58,7 @@ public static partial class Scenes
         comic.nextButton = Clickable("nextButton", canvas, 900f, 120f, comic.NextComic);
         comic.skipButton = Clickable("skipButton", canvas, 900f, 1800f, comic.StartGame);
         comic.loadingPanel = LoadingPanel(canvas, true);
+        new GameObject("Firebase").AddComponent<FirebaseDataController>();
     }
 
     /// <summary>"Main Camera", tagged MainCamera, with the AudioSource playing the scene's music.</summary>

@@ -54,9 +54,8 @@ public class CountDownScript : MonoBehaviour {
 						ImageGO.SetActive(false);
 						timer = 0;
 
-						// The script disables itself after resuming; StartCountdown alone does not
-						// bring Update back.
-						gameObject.GetComponent<CountDownScript>().enabled = false;
+						// Back to the first image, so the next StartCountdown counts down again.
+						index = 0;
 
 						gameController.ContinueLevel();
 					}

@@ -47,6 +47,10 @@ public class FirebaseDataController : MonoBehaviour {
     }
 
     void CheckCurrentSceneName () {
+        if (SceneManager.GetActiveScene().name != currentSceneName) {
+            currentSceneName = SceneManager.GetActiveScene().name;
+            SendStringData("Scene", "Scene name", currentSceneName);
+        }
     }
 
     void OnDestroy () {
@@ -73,6 +77,8 @@ public class FirebaseDataController : MonoBehaviour {
     }
 
     public void SendMultipleData (string eventName, Parameter[] parameters) {
+        FirebaseAnalytics.LogEvent(eventName, parameters);
+        Debug.Log("SendMultipleData: " + eventName + " - " + string.Join<Parameter>(", ", parameters));
     } 
 
 }

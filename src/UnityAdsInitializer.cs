@@ -113,8 +113,9 @@ public class UnityAdsInitializer : MonoBehaviour
                     {
                         int coin = GetComponent<GameControllerScript>().gamePref.coinCount;
 
-                        // Grants 500 coins, passing the new and the old total; for example 1200
-                        // gives 1700 and 1200.
+                        // Grants 500 coins and counts the store's coin text from the old total
+                        // to the new one; for example 1200 gives 1700.
+                        GetComponent<GameControllerScript>().gamePref.coinCount = coin + 500;
                         storePanelScript.UpdateCoin(coin + 500, coin);
                     }
                     else if (forContinue)

@@ -1,6 +1,7 @@
 // Test helper: a fresh player (new save folder, engine reset, the host's scenes registered).
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -18,6 +19,11 @@ public static class Play
         Engine.Reset();
         Scenes.Register();
         UnityEngine.Random.InitState(7);
+        // A new launch starts the game's statics afresh too.
+        foreach (string name in new[] { "m_StoreController", "m_StoreExtensionProvider" })
+            typeof(Purchaser).GetField(name, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        RateUsController.later = false;
+        RateUsController.instance = null;
         return folder;
     }
 

@@ -28,11 +28,7 @@ public class RunTests
     [Fact]
     public void KeysAndSwipesChangeLaneJumpAndSlide()
     {
-        Host host = Runner.Start(obstacles: false, setup: () =>
-        {
-            BoostManager boosts = GameObject.Find("BoostManager").GetComponent<BoostManager>();
-            boosts.minProp = boosts.maxProp = 1000;
-        });
+        Host host = Runner.Start(obstacles: false);
         Assert.Equal(-2.5f, P().transform.position.x, 1);
         host.Execute("key RightArrow");
         host.Execute("key RightArrow");

@@ -13,11 +13,17 @@ public static class Runner
     public static PathManager Paths() { return GameObject.Find("PathManager").GetComponent<PathManager>(); }
 
     /// <summary>Scene 1 past the tutorial (unless <paramref name="tutorial"/>), Play clicked and the camera swung in; with
-    /// no obstacles the pools are emptied before the pieces first fill them and the runner moves to the left lane.</summary>
+    /// no obstacles the pools are emptied before the pieces first fill them, no boosts are laid and the runner moves to
+    /// the left lane.</summary>
     public static Host Start(Action<GamePref> edit = null, MissionPlayerPref missions = null, bool obstacles = true, bool tutorial = false, Action setup = null)
     {
         Host host = global::Play.Menu(edit, missions, () =>
         {
+            if (!obstacles)
+            {
+                BoostManager boosts = GameObject.Find("BoostManager").GetComponent<BoostManager>();
+                boosts.minProp = boosts.maxProp = 1000;
+            }
             if (!obstacles)
                 foreach (string pool in new[] { "E1", "E2", "E3", "E4" })
                     for (int place = 0; place < 3; place++)
@@ -75,6 +81,16 @@ public static class Runner
             else if (!player.disableInput && ground && ObstacleAhead(player, 9.5f, player.transform.position.x) != null) host.Execute("key UpArrow");
             else Engine.RunFrame();
         }
+    }
+
+    /// <summary>Runs into an obstacle once the runner is no longer invisible, then lets the camera slow down.</summary>
+    public static void Crash(Host host)
+    {
+        PlayerController player = Player();
+        for (int frame = 0; frame < 600 && player.gotInvisibility; frame++) Engine.RunFrame();
+        Ahead(Make(201), 4f, player.positionSelector);
+        for (int frame = 0; frame < 120 && player.isPlaying; frame++) Engine.RunFrame();
+        Engine.RunSeconds(0.5f);
     }
 
     /// <summary>Puts a pooled thing on the track <paramref name="ahead"/> in front of the runner, in a lane.</summary>
