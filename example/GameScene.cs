@@ -33,8 +33,15 @@ public static partial class Scenes
         return Label(button.name + "CountText", holder.transform, x, y);
     }
 
+    /// <summary>The persistent SoundAndMusic singleton that scenes 0 and 1 hold.</summary>
+    static void PersistentSound()
+    {
+        new GameObject("SoundAndMusic").AddComponent<SoundAndMusic>().isPersistant = true;
+    }
+
     static void BuildGame()
     {
+        PersistentSound();
         GameObject systems = new GameObject("InGameSystemScripts");
         GameControllerScript game = systems.AddComponent<GameControllerScript>();
         UnityAdsInitializer ads = systems.AddComponent<UnityAdsInitializer>();
@@ -425,6 +432,9 @@ public static partial class Scenes
         Label("highScoreValue", highScore.transform, 540f, 1000f);
         ui.newHighScoreText = Label("newHighScoreText", highScore.transform, 540f, 1200f);
         ui.tapToContinueText = Label("tapToContinueText", highScore.transform, 540f, 600f);
+        FadeInOut tapFade = ui.tapToContinueText.gameObject.AddComponent<FadeInOut>();
+        tapFade.isText = true;
+        tapFade.isClickableObject = true;
         highScore.SetActive(false);
         game.highScorePanel = highScore;
 

@@ -1,6 +1,6 @@
 // The host's scenes, built in code with the fewest objects the scripts need: no level design,
-// blank art. Scene 0: the splash. Scene 1: the game (GameScene.cs). Scene 2: the comic and its
-// loading screen.
+// blank art. Scene 0: the splash. Scene 1: the game (GameScene.cs, TrackScene.cs). Scene 2: the
+// comic and its loading screen. Scene 3: the model on show that the store's ToStore opens.
 using System;
 using UnityEngine;
 using UnityEngine.Events;
@@ -15,11 +15,13 @@ public static partial class Scenes
         SceneManager.RegisterScene(0, "SplashScreen", BuildSplash);
         SceneManager.RegisterScene(1, "GameScene", BuildGame);
         SceneManager.RegisterScene(2, "ComicScene", BuildComic);
+        SceneManager.RegisterScene(3, "StoreScene", BuildStoreScene);
     }
 
     static void BuildSplash()
     {
         new GameObject("SplashScreen").AddComponent<SplashScreenScript>();
+        PersistentSound();
     }
 
     /// <summary>The comic's lines, English and Turkish, one text group a pair.</summary>
@@ -89,6 +91,24 @@ public static partial class Scenes
         loading.loadingCursor = Picture("loadingCursor", content.transform, 30f, 850f).gameObject;
         panel.SetActive(false);
         return panel;
+    }
+
+    /// <summary>Scene 3: the model on show, the camera under its pivot with CamMoveTouch, and the touch area.</summary>
+    static void BuildStoreScene()
+    {
+        GameObject model = new GameObject("playerModel");
+        GameObject pivot = new GameObject("cameraPivot");
+        pivot.transform.localEulerAngles = new Vector3(10f, 0f, 0f);
+        GameObject camera = new GameObject("Main Camera");
+        camera.tag = "MainCamera";
+        camera.transform.SetParent(pivot.transform);
+        camera.transform.localPosition = new Vector3(0f, 2f, -6f);
+        camera.AddComponent<Camera>();
+        CamMoveTouch look = camera.AddComponent<CamMoveTouch>();
+        look.playerGO = model;
+        Transform canvas = UI("Canvas", null, 0f, 0f).transform;
+        Picture("touchArea", canvas, 540f, 960f);
+        Host.pointerHandlers["touchArea"] = (look.ValidateTouch, look.EndValidTouch);
     }
 
     // Helpers for the UI objects of the scenes: screen-pixel positions under a canvas at the origin.

@@ -147,7 +147,14 @@ public static partial class Scenes
         CapsuleCollider capsule = player.GetComponent<CapsuleCollider>();
         capsule.center = new Vector3(0f, 1.1f, 0f);
         capsule.height = 2.08f;
-        player.AddComponent<PathDrawSystem>().cameraScript = follow;
+        PathDrawSystem drawing = player.AddComponent<PathDrawSystem>();
+        drawing.cameraScript = follow;
+        drawing.trailRendererPrefab = Engine.CreateAsset("trailRenderer");
+        drawing.trailRendererPosition = Thing("trailRendererPosition", player.transform, new Vector3(0f, 0.2f, 0f));
+        drawing.drawTime = 240f;
+        follow.topDownPos = Thing("topDownPos", player.transform, new Vector3(0f, 20f, 6f)).transform;
+        follow.topDownPos.localEulerAngles = new Vector3(90f, 0f, 0f);
+        game.topDownButton = Clickable("topDownButton", ui.powersPanel.transform, 980f, 550f, () => { follow.ChangeToTopDown(); drawing.StartDrawing(); }).gameObject;
         runner.animationScript = player.AddComponent<AnimationManager>();
         runner.drawingSystem = player.GetComponent<PathDrawSystem>();
         follow.drawingSystem = runner.drawingSystem;
@@ -336,6 +343,16 @@ public static partial class Scenes
 
         difficulty.normalDifficultyPaths = Thing("NormalDifficultyPaths", difficulty.transform, Vector3.zero);
         difficulty.laneSwitchDifficultyPaths = Thing("LaneSwitchDifficultyPaths", difficulty.transform, Vector3.zero);
+        for (int tier = 0; tier < 3; tier++)
+        {
+            Transform normal = Thing("Tier" + tier, difficulty.normalDifficultyPaths.transform, Vector3.zero).transform;
+            Transform switching = Thing("Tier" + tier, difficulty.laneSwitchDifficultyPaths.transform, Vector3.zero).transform;
+            for (int i = 0; i < 3; i++)
+            {
+                Thing("NormalTier" + tier + "Path" + i, normal, Vector3.zero);
+                Thing("LaneSwitchTier" + tier + "Path" + i, switching, Vector3.zero);
+            }
+        }
     }
 
     static void BuildScenery(Transform camera)
@@ -356,5 +373,14 @@ public static partial class Scenes
         CameraFollower follower = Thing("Skyline", null, new Vector3(0f, 20f, 200f)).AddComponent<CameraFollower>();
         follower.distance = 200;
         follower.mainCamera = camera;
+        GameObject curve = Thing("CoinCurve", null, new Vector3(8f, 1f, 20f));
+        curve.AddComponent<BansheeGz.BGSpline.Components.BGCcMath>().points = new List<Vector3> { new Vector3(8f, 1f, 20f), new Vector3(8f, 4f, 30f), new Vector3(8f, 1f, 40f) };
+        curveScript coins = curve.AddComponent<curveScript>();
+        coins.parent = Thing("CurveCoins", curve.transform, Vector3.zero);
+        coins.coin = Engine.CreateAsset("curveCoin");
+        coins.count = 5;
+        GameObject fade = Thing("screenFade", null, new Vector3(0f, 5f, 10f));
+        fade.AddComponent<SpriteRenderer>();
+        fade.AddComponent<FadeInOutScript>();
     }
 }

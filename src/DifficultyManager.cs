@@ -25,17 +25,16 @@ public class DifficultyManager : MonoBehaviour
         // Each child of the root is one difficulty tier, and each tier's children are the path
         // prefabs to pick from.
         GameObject tempPaths = normalDifficultyPaths.transform.GetChild(currentDifficulty).gameObject;
-        // With int arguments the max is exclusive, so this picks from index 0 to childCount minus
-        // 2.
-        int randomIndex = Random.Range(0, tempPaths.transform.childCount - 1);
+        // With int arguments the max is exclusive, so this picks any path of the tier.
+        int randomIndex = Random.Range(0, tempPaths.transform.childCount);
 
         return tempPaths.transform.GetChild(randomIndex).gameObject;
     }
 
     public GameObject GetLaneSwitchDiffPath()
     {
-        GameObject tempPaths = normalDifficultyPaths.transform.GetChild(currentDifficulty).gameObject;
-        int randomIndex = Random.Range(0, tempPaths.transform.childCount - 1);
+        GameObject tempPaths = laneSwitchDifficultyPaths.transform.GetChild(currentDifficulty).gameObject;
+        int randomIndex = Random.Range(0, tempPaths.transform.childCount);
 
         return tempPaths.transform.GetChild(randomIndex).gameObject;
     }

@@ -626,8 +626,7 @@ public class UIManager : MonoBehaviour
     public void DeactivateEndScreenMenuUI()
     {
         boostPositions.SetActive(true);
-        // The y target is taken from pausePanel's start marker, not endScreenPanel's.
-        iTween.MoveTo(endScreenPanel, iTween.Hash("x", endScreenPanel.GetComponent<UIPositionsScript>().startPosition.transform.position.x, "y", pausePanel.GetComponent<UIPositionsScript>().startPosition.transform.position.y, "time", .7f, "oncomplete", "DeactivePanel", "oncompletetarget", gameObject, "oncompleteparams", endScreenPanel, "easetype", iTween.EaseType.linear));
+        iTween.MoveTo(endScreenPanel, iTween.Hash("x", endScreenPanel.GetComponent<UIPositionsScript>().startPosition.transform.position.x, "y", endScreenPanel.GetComponent<UIPositionsScript>().startPosition.transform.position.y, "time", .7f, "oncomplete", "DeactivePanel", "oncompletetarget", gameObject, "oncompleteparams", endScreenPanel, "easetype", iTween.EaseType.linear));
     }
     public void ActivateStoreScreenMenuUI()
     {

@@ -180,6 +180,20 @@ public class EndTests
     }
 
     [Fact]
+    public void TheEndScreenSlidesBackToItsOwnStartMarker()
+    {
+        Host host = Runner.Start(obstacles: false, setup: () => PlayerPrefs.SetInt("HighScore", 100000));
+        CrashAndWait(host);
+        GameObject end = GameObject.Find("endScreenPanel");
+        Play.Game().UIManager.DeactivateEndScreenMenuUI();
+        Engine.RunSeconds(1f);
+        Assert.False(end.activeSelf);
+        Vector3 start = end.GetComponent<UIPositionsScript>().startPosition.transform.position;
+        Assert.Equal(start.x, end.transform.position.x);
+        Assert.Equal(start.y, end.transform.position.y);
+    }
+
+    [Fact]
     public void RetryStartsTheNextRunAtOnceAndRestartGoesToTheMenu()
     {
         Host host = Runner.Start(obstacles: false);
