@@ -79,8 +79,8 @@ public class ComicTests
         CultureInfo before = CultureInfo.CurrentUICulture;
         try
         {
-            CultureInfo.CurrentUICulture = new CultureInfo(system);
             Play.FreshSave();
+            CultureInfo.CurrentUICulture = new CultureInfo(system);
             PlayerPrefs.SetString("CurrentLanguage", saved);
             Host host = Play.Start(2);
             Engine.RunSeconds(0.5f);

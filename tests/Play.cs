@@ -1,5 +1,6 @@
 // Test helper: a fresh player (new save folder, engine reset, the host's scenes registered).
 using System;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -19,6 +20,7 @@ public static class Play
         Engine.Reset();
         Scenes.Register();
         UnityEngine.Random.InitState(7);
+        CultureInfo.CurrentUICulture = CultureInfo.InvariantCulture;
         // A new launch starts the game's statics afresh too.
         foreach (string name in new[] { "m_StoreController", "m_StoreExtensionProvider" })
             typeof(Purchaser).GetField(name, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
