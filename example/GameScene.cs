@@ -53,7 +53,7 @@ public static partial class Scenes
         StorePanelScript store = storeScripts.AddComponent<StorePanelScript>();
         storeScripts.AddComponent<Purchaser>();
         MusicManager music = new GameObject("MusicManager").AddComponent<MusicManager>();
-        music.gameObject.AddComponent<AudioSource>().loop = true;
+        music.gameObject.AddComponent<AudioSource>();
         music.musics = new[] { new AudioClip { name = "MenuMusic" } };
         SoundManager sound = new GameObject("SoundManager").AddComponent<SoundManager>();
         sound.gameObject.AddComponent<AudioSource>();

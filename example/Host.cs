@@ -123,7 +123,7 @@ public class Host
         Engine.RunFrame();
         for (int i = 0; i < 4; i++)
         {
-            position = position + step;
+            position = new Vector2(position.x + step.x, position.y + step.y);
             Input.AddTouch(position, TouchPhase.Moved);
             Engine.RunFrame();
         }

@@ -71,7 +71,6 @@ public static partial class Scenes
         camera.AddComponent<Camera>();
         AudioSource source = camera.AddComponent<AudioSource>();
         source.clip = new AudioClip { name = music };
-        source.loop = true;
         source.Play();
         return camera;
     }

@@ -86,7 +86,7 @@ public class MenuTests
         {
             Engine.RunFrame();
             if (credits.position.y < last) loopedBack = true;
-            highest = Mathf.Max(highest, credits.position.y);
+            highest = System.Math.Max(highest, credits.position.y);
             last = credits.position.y;
         }
         Assert.True(highest > 1920f);

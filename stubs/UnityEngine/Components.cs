@@ -11,8 +11,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f;
-        public bool loop;
-        public bool playOnAwake;
 
         public bool isPlaying { get; private set; }
 

@@ -42,8 +42,6 @@ namespace UnityEngine
             get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); }
         }
 
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
-
         public Vector3 TransformPoint(Vector3 point)
         {
             Vector3 local = localPosition + localRotation * Vector3.Scale(localScale, point);
@@ -60,8 +58,6 @@ namespace UnityEngine
         static float Divide(float a, float b) { return b == 0f ? 0f : a / b; }
 
         public void Rotate(Vector3 eulers) { localRotation = localRotation * Quaternion.Euler(eulers); }
-
-        public void Translate(Vector3 translation) { position = position + rotation * translation; }
 
         /// <summary>Re-parents keeping the world pose; a parent that is this transform or lies under it is refused.</summary>
         public void SetParent(Transform newParent)
