@@ -186,12 +186,21 @@ public class RunTests
         GamePref pref = Play.Game().gamePref;
         Assert.Equal(1, pref.shieldBoostCount + pref.coinBoostCount + pref.slowMotionBoostCount - 2);
         Assert.True(P().gotShield && P().gotCoinBoost && P().gotSlowmotion);
+        Runner.Ahead(Runner.Pickup(101), 3f, 0);
+        Runner.Ahead(Runner.Pickup(103), 6f, 0);
+        Engine.RunSeconds(0.6f);
+        Assert.True(P().gotMagnet && P().gotInvisibility);
+        Assert.NotNull(GameObject.Find("magnetBoostImage"));
         Runner.Play(host, 30f, 0, () => !P().gotShield);
         Assert.Null(Host.Unclickable("shieldButton"));
         Runner.Play(host, 30f, 0, () => !P().gotCoinBoost);
         Assert.Null(Host.Unclickable("coinDoublerButton"));
         Runner.Play(host, 30f, 0, () => !P().gotSlowmotion);
         Assert.True(P().isPlaying);
+        Runner.Play(host, 30f, 0, () => !P().gotMagnet && !P().gotInvisibility);
+        Assert.False(P().gotMagnet || P().gotInvisibility);
+        Assert.Null(GameObject.Find("magnetBoostImage"));
+        Assert.Null(GameObject.Find("invisBoostImage"));
         Assert.Equal(1f, Time.timeScale);
         Assert.Null(Host.Unclickable("slowmotionButton"));
     }

@@ -19,11 +19,10 @@ namespace UnityEngine
         public void Stop() { isPlaying = false; }
     }
 
+    /// <summary>With no animator controller there is no named state.</summary>
     public struct AnimatorStateInfo
     {
-        internal string stateName;
-
-        public bool IsName(string name) { return stateName != null && stateName == name; }
+        public bool IsName(string name) { return false; }
     }
 
     /// <summary>Keeps its parameters and speed; with no controller it is in no named state.</summary>
