@@ -209,6 +209,24 @@ public static partial class Scenes
         game.missionPanel = ui.missionsPanel;
     }
 
+    /// <summary>A single-use boost row of the store: its count text and its buy button with the cost on it.</summary>
+    static void SingleUseRow(string prefix, string buy, Transform panel, float y, UnityEngine.Events.UnityAction onBuy, out Text count, out Text cost)
+    {
+        count = Label(prefix + "CountText", panel, 600f, y);
+        cost = Label(prefix + "CostText", Clickable(buy, panel, 880f, y, onBuy).transform, 880f, y);
+    }
+
+    /// <summary>An upgrade row of the store: level text, bar, and the upgrade button with the cost on it.</summary>
+    static GameObject UpgradeRow(string prefix, string bar, string costPrefix, string buttonName, Transform panel, float y, UnityEngine.Events.UnityAction onBuy,
+        out Text level, out Image fill, out Text cost)
+    {
+        level = Label(prefix + "LevelText", panel, 450f, y);
+        fill = Picture(bar, panel, 650f, y);
+        Button button = Clickable(buttonName, panel, 900f, y, onBuy);
+        cost = Label(costPrefix + "CostText", button.transform, 900f, y);
+        return button.gameObject;
+    }
+
     static void BuildStore(GameControllerScript game, UIManager ui, StorePanelScript store)
     {
         GameObject panel = UI("storePanel", canvas, 540f, 960f);
@@ -234,44 +252,28 @@ public static partial class Scenes
         Transform single = UI("singleUsePanel", t, 540f, 1000f).transform;
         store.panels[0] = single.gameObject;
         ui.headstart = Label("headstart", single, 250f, 1450f);
-        store.headstartCountText = Label("headstartCountText", single, 600f, 1450f);
-        store.headstartCostText = Label("headstartCostText", Clickable("BuyHeadstart", single, 880f, 1450f, store.BuyHeadstart).transform, 880f, 1450f);
+        SingleUseRow("headstart", "BuyHeadstart", single, 1450f, store.BuyHeadstart, out store.headstartCountText, out store.headstartCostText);
         ui.slowmotion = Label("slowmotion", single, 250f, 1200f);
-        store.slowmotionCountText = Label("slowmotionCountText", single, 600f, 1200f);
-        store.slowmotionCostText = Label("slowmotionCostText", Clickable("BuySlowmotion", single, 880f, 1200f, store.BuySlowmotion).transform, 880f, 1200f);
+        SingleUseRow("slowmotion", "BuySlowmotion", single, 1200f, store.BuySlowmotion, out store.slowmotionCountText, out store.slowmotionCostText);
         ui.shield = Label("shield", single, 250f, 950f);
-        store.shieldCountText = Label("shieldCountText", single, 600f, 950f);
-        store.shieldCostText = Label("shieldCostText", Clickable("BuyShield", single, 880f, 950f, store.BuyShield).transform, 880f, 950f);
+        SingleUseRow("shield", "BuyShield", single, 950f, store.BuyShield, out store.shieldCountText, out store.shieldCostText);
         ui.doublecoin = Label("doublecoin", single, 250f, 700f);
-        store.coinBoostCountText = Label("coinBoostCountText", single, 600f, 700f);
-        store.coinBoostCostText = Label("coinBoostCostText", Clickable("BuyCoinDoubler", single, 880f, 700f, store.BuyCoinDoubler).transform, 880f, 700f);
+        SingleUseRow("coinBoost", "BuyCoinDoubler", single, 700f, store.BuyCoinDoubler, out store.coinBoostCountText, out store.coinBoostCostText);
 
         Transform upgrades = UI("upgradesPanel", t, 540f, 1000f).transform;
         store.panels[1] = upgrades.gameObject;
         ui.magnet = Label("magnet", upgrades, 200f, 1450f);
-        store.magnetLevelText = Label("magnetLevelText", upgrades, 450f, 1450f);
-        store.magnetBar = Picture("magnetBar", upgrades, 650f, 1450f);
-        Button magnetUpgrade = Clickable("magnetUpgradeButton", upgrades, 900f, 1450f, store.BuyMagnetBoost);
-        store.magnetUpgradeButton = magnetUpgrade.gameObject;
-        store.magnetUpgradeCostText = Label("magnetUpgradeCostText", magnetUpgrade.transform, 900f, 1450f);
+        store.magnetUpgradeButton = UpgradeRow("magnet", "magnetBar", "magnetUpgrade", "magnetUpgradeButton", upgrades, 1450f, store.BuyMagnetBoost,
+            out store.magnetLevelText, out store.magnetBar, out store.magnetUpgradeCostText);
         ui.coinDoubler = Label("coinDoubler", upgrades, 200f, 1200f);
-        store.coinLevelText = Label("coinLevelText", upgrades, 450f, 1200f);
-        store.doubleCoinBar = Picture("doubleCoinBar", upgrades, 650f, 1200f);
-        Button coinUpgrade = Clickable("coinUpgradeButton", upgrades, 900f, 1200f, store.BuyCoinBoost);
-        store.coinUpgradeButton = coinUpgrade.gameObject;
-        store.coinUpgradeCostText = Label("coinUpgradeCostText", coinUpgrade.transform, 900f, 1200f);
+        store.coinUpgradeButton = UpgradeRow("coin", "doubleCoinBar", "coinUpgrade", "coinUpgradeButton", upgrades, 1200f, store.BuyCoinBoost,
+            out store.coinLevelText, out store.doubleCoinBar, out store.coinUpgradeCostText);
         ui.invis = Label("invis", upgrades, 200f, 950f);
-        store.invisibilityLevelText = Label("invisibilityLevelText", upgrades, 450f, 950f);
-        store.invisibleBar = Picture("invisibleBar", upgrades, 650f, 950f);
-        Button invisibilityUpgrade = Clickable("invisibilityUpgradeButton", upgrades, 900f, 950f, store.BuyInvisibilityBoost);
-        store.invisibilityUpgradeButton = invisibilityUpgrade.gameObject;
-        store.invisibilityUpgradeCostText = Label("invisibilityUpgradeCostText", invisibilityUpgrade.transform, 900f, 950f);
+        store.invisibilityUpgradeButton = UpgradeRow("invisibility", "invisibleBar", "invisibilityUpgrade", "invisibilityUpgradeButton", upgrades, 950f, store.BuyInvisibilityBoost,
+            out store.invisibilityLevelText, out store.invisibleBar, out store.invisibilityUpgradeCostText);
         ui.lucky = Label("lucky", upgrades, 200f, 700f);
-        store.luckLevelText = Label("luckLevelText", upgrades, 450f, 700f);
-        store.luckyBar = Picture("luckyBar", upgrades, 650f, 700f);
-        Button luckUpgrade = Clickable("luckLevelUpgradeButton", upgrades, 900f, 700f, store.BuyLuckBoost);
-        store.luckLevelUpgradeButton = luckUpgrade.gameObject;
-        store.luckUpgradeCostText = Label("luckUpgradeCostText", luckUpgrade.transform, 900f, 700f);
+        store.luckLevelUpgradeButton = UpgradeRow("luck", "luckyBar", "luckUpgrade", "luckLevelUpgradeButton", upgrades, 700f, store.BuyLuckBoost,
+            out store.luckLevelText, out store.luckyBar, out store.luckUpgradeCostText);
 
         Transform coins = UI("coinsPanel", t, 540f, 1000f).transform;
         store.panels[2] = coins.gameObject;

@@ -30,6 +30,14 @@ public static partial class Scenes
         return box;
     }
 
+    /// <summary>A trigger across the three lanes, tall enough for a flying runner, at z along its parent.</summary>
+    static GameObject Gate(string name, Transform parent, float z)
+    {
+        GameObject gate = Thing(name, parent, new Vector3(0f, 0f, z));
+        Box(gate, new Vector3(0f, 10f, 0f), new Vector3(8f, 20f, 0.5f), true);
+        return gate;
+    }
+
     static void Typed(GameObject go, int type) { go.AddComponent<TypeScript>().type = type; }
 
     static Image Icon(string name, Transform parent, float x, float y, out GameObject bar)
@@ -95,8 +103,7 @@ public static partial class Scenes
         split.leftMiddlePoint = Thing("LeftMiddlePoint", piece.transform, new Vector3(-5f, 0f, center)).transform;
         split.rightMiddlePoint = Thing("RightMiddlePoint", piece.transform, new Vector3(5f, 0f, center)).transform;
         GameObject holder = Thing("Fork", piece.transform, Vector3.zero);
-        GameObject fork = Thing("ForkTrigger", holder.transform, new Vector3(0f, 0f, center - 2.5f));
-        Box(fork, new Vector3(0f, 10f, 0f), new Vector3(8f, 20f, 0.5f), true);
+        GameObject fork = Gate("ForkTrigger", holder.transform, center - 2.5f);
         TurningPathTriggerScript trigger = fork.AddComponent<TurningPathTriggerScript>();
         trigger.sts = split;
         trigger.splitTrack = piece;
@@ -300,14 +307,12 @@ public static partial class Scenes
             {
                 Piece(places[place] + "Normal" + i, 10, PieceLength, pool, 2, 2).transform.SetParent(normal);
                 GameObject switching = Piece(places[place] + "LaneSwitch" + i, 11, PieceLength, pool, 1, 1);
-                GameObject narrow = Thing("LaneDisable", switching.transform, new Vector3(0f, 0f, 3f));
-                Box(narrow, new Vector3(0f, 10f, 0f), new Vector3(8f, 20f, 0.5f), true);
+                GameObject narrow = Gate("LaneDisable", switching.transform, 3f);
                 LaneDisableScript disable = narrow.AddComponent<LaneDisableScript>();
                 disable.minPos = 0;
                 disable.maxPos = 2;
                 disable.playerScript = runner;
-                GameObject reset = Thing("LaneReset", switching.transform, new Vector3(0f, 0f, PieceLength - 3f));
-                Box(reset, new Vector3(0f, 10f, 0f), new Vector3(8f, 20f, 0.5f), true);
+                GameObject reset = Gate("LaneReset", switching.transform, PieceLength - 3f);
                 reset.AddComponent<LaneResetScript>().playerScript = runner;
                 switching.transform.SetParent(laneSwitch);
             }
@@ -316,14 +321,12 @@ public static partial class Scenes
             // The transition piece runs straight for a while before its fork, so that its triggers
             // stay clear of the runner while the junction before it swings it into place.
             GameObject transition = Junction("TransitionPath-" + (place + 1), -10, 20f, pool, paths, player, true, true);
-            GameObject passage = Thing("TransactionTrigger", transition.transform, new Vector3(0f, 0f, 10f));
-            Box(passage, new Vector3(0f, 10f, 0f), new Vector3(8f, 20f, 0.5f), true);
+            GameObject passage = Gate("TransactionTrigger", transition.transform, 10f);
             TransactionTrigger change = passage.AddComponent<TransactionTrigger>();
             change.gameController = game;
             change.player = player;
             change.pathManager = paths;
-            GameObject disabler = Thing("HeadstartDisabler", transition.transform, new Vector3(0f, 0f, 12f));
-            Box(disabler, new Vector3(0f, 10f, 0f), new Vector3(8f, 20f, 0.5f), true);
+            GameObject disabler = Gate("HeadstartDisabler", transition.transform, 12f);
             HeadstartDisabler stop = disabler.AddComponent<HeadstartDisabler>();
             stop.gameController = game;
             stop.player = player;

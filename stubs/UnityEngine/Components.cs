@@ -103,28 +103,7 @@ namespace UnityEngine
         /// <summary>The first enabled camera tagged MainCamera.</summary>
         public static Camera main
         {
-            get
-            {
-                foreach (GameObject root in Engine.RootObjects())
-                {
-                    Camera found = Find(root.transform);
-                    if (found) return found;
-                }
-                return null;
-            }
-        }
-
-        static Camera Find(Transform t)
-        {
-            if (!t.gameObject.activeInHierarchy) return null;
-            Camera c = t.gameObject.GetComponent<Camera>();
-            if (c && c.enabled && t.gameObject.tag == "MainCamera") return c;
-            foreach (Transform child in t.children)
-            {
-                Camera found = Find(child);
-                if (found) return found;
-            }
-            return null;
+            get { return Engine.ActiveComponents<Camera>().Find(c => c.enabled && c.gameObject.tag == "MainCamera"); }
         }
 
         /// <summary>Perspective: the point at distance z in front of the camera under screen pixel (x, y).</summary>
