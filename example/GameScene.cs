@@ -129,14 +129,15 @@ public static partial class Scenes
         ui.missionsButton = Slides(missions.gameObject, 1380f, 600f, false);
         Button settings = Clickable("settingsButton", main.transform, 250f, 350f, game.ShowSettings);
         ui.settings = Label("settings", settings.transform, 250f, 350f);
-        ui.settingsButton = Slides(settings.gameObject, -300f, 350f, false);
-        ui.comicsButton = Slides(Clickable("comicsButton", main.transform, 830f, 350f, game.OpenComicsScene).gameObject, 1380f, 350f, false);
-        Button watchVideo = Clickable("watchVideoButton", main.transform, 540f, 150f, () => game.WatchVideo(false));
-        ui.watchFreeText = Label("watchFreeText", watchVideo.transform, 440f, 150f);
-        ui.watch = Label("watch", watchVideo.transform, 540f, 170f);
-        ui.video = Label("video", watchVideo.transform, 540f, 130f);
+        // The watch-video button rides on the settings button, so it slides out with the menu.
+        Button watchVideo = Clickable("watchVideoButton", settings.transform, 250f, 150f, () => game.WatchVideo(false));
+        ui.watchFreeText = Label("watchFreeText", watchVideo.transform, 150f, 150f);
+        ui.watch = Label("watch", watchVideo.transform, 250f, 170f);
+        ui.video = Label("video", watchVideo.transform, 250f, 130f);
         ads.watchVideoButton = watchVideo.gameObject;
         watchVideo.gameObject.SetActive(false);
+        ui.settingsButton = Slides(settings.gameObject, -300f, 350f, false);
+        ui.comicsButton = Slides(Clickable("comicsButton", main.transform, 830f, 350f, game.OpenComicsScene).gameObject, 1380f, 350f, false);
 
         GameObject settingsPanel = UI("settingsPanel", main.transform, 540f, 960f);
         Transform s = settingsPanel.transform;

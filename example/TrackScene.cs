@@ -210,7 +210,7 @@ public static partial class Scenes
         runner.displacementThreshold = 100;
         runner.minTimeScale = 0.5f;
         runner.timeScaleChange = 0.02f;
-        Transform hud = game.ingamePanel.transform;
+        Transform hud = ui.boostPositions.transform;
         runner.highScoreText = Label("highScoreText", ui.scoreBGPanel.transform, ui.scoreBGPanel.transform.position.x, ui.scoreBGPanel.transform.position.y);
         runner.kmText = Label("kmText", ui.distanceBGPanel.transform, ui.distanceBGPanel.transform.position.x, ui.distanceBGPanel.transform.position.y);
         runner.coinText = Label("coinText", ui.coinBGPanel.transform, ui.coinBGPanel.transform.position.x, ui.coinBGPanel.transform.position.y);

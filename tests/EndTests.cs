@@ -106,10 +106,13 @@ public class EndTests
     {
         Host host = Runner.Start(pref => pref.coinCount = 10, obstacles: false);
         Runner.Ahead(Runner.Make(100), 4f, 0);
+        Runner.Ahead(Runner.Pickup(101), 6f, 0);
         Runner.Play(host, 2f);
+        Assert.True(P().gotMagnet);
         CrashAndWait(host);
         int score = (int)P().playerScore;
         Assert.True(Shown("highScorePanel"));
+        Assert.DoesNotContain("BoostImage", Host.ScreenText());
         Assert.Equal(score.ToString(), Play.Text("highScoreValue"));
         Assert.Equal(score, PlayerPrefs.GetInt("HighScore"));
         Assert.True(host.Click("highScorePanel"));
@@ -119,6 +122,7 @@ public class EndTests
         Assert.Equal(((int)P().km).ToString(), Play.Text("endGameKmText"));
         Assert.Equal("1", Play.Text("endGameCoinText"));
         Assert.Equal(11, Pref().coinCount);
+        Assert.DoesNotContain("BoostImage", Host.ScreenText());
     }
 
     [Fact]

@@ -12,6 +12,7 @@ public class RunTests
     public void ARunCountsUpKeepsTheTrackComingAndRecyclesPiecesBehind()
     {
         Host host = Runner.Start();
+        Assert.DoesNotContain("watchVideoButton", Host.ScreenText());
         Assert.False(GameObject.Find("Main Camera").GetComponent<CameraSmoothFollow>().inception);
         GameObject firstPiece = Runner.Paths().track.transform.GetChild(0).gameObject;
         Assert.True(firstPiece.activeSelf);
