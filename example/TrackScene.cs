@@ -158,7 +158,7 @@ public static partial class Scenes
         drawing.cameraScript = follow;
         drawing.trailRendererPrefab = Engine.CreateAsset("trailRenderer");
         drawing.trailRendererPosition = Thing("trailRendererPosition", player.transform, new Vector3(0f, 0.2f, 0f));
-        drawing.drawTime = 240f;
+        drawing.drawTime = 4f;
         follow.topDownPos = Thing("topDownPos", player.transform, new Vector3(0f, 20f, 6f)).transform;
         follow.topDownPos.localEulerAngles = new Vector3(90f, 0f, 0f);
         game.topDownButton = Clickable("topDownButton", ui.powersPanel.transform, 980f, 550f, () => { follow.ChangeToTopDown(); drawing.StartDrawing(); }).gameObject;

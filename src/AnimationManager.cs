@@ -21,13 +21,13 @@ public class AnimationManager : MonoBehaviour
 
     public void PauseAnimation(Animator animator)
     {
-        // Disabling the Animator freezes it on its current pose; its parameters stay set while
-        // paused.
-        animator.enabled = false;
+        // A speed of 0 freezes the Animator on its current pose; unlike disabling it, this keeps
+        // its state and parameters for the resume.
+        animator.speed = 0;
     }
 
     public void ResumeAnimation(Animator animator)
     {
-        animator.enabled = true;
+        animator.speed = 1;
     }
 }

@@ -194,7 +194,7 @@ public class CameraSmoothFollow : MonoBehaviour
             }
             else if (timeTopDownCounter < timeTopDown)
             {
-                timeTopDownCounter += Time.fixedDeltaTime;
+                timeTopDownCounter += Time.deltaTime;
             }
             else if (topDownReverseLerpCounter < 1)
             {

@@ -57,6 +57,9 @@ public class CountDownScript : MonoBehaviour {
 						// Back to the first image, so the next StartCountdown counts down again.
 						index = 0;
 
+						// The script disables itself after resuming; StartCountdown enables it again.
+						gameObject.GetComponent<CountDownScript>().enabled = false;
+
 						gameController.ContinueLevel();
 					}
 
@@ -67,6 +70,7 @@ public class CountDownScript : MonoBehaviour {
 	}
 
 	public void StartCountdown(){
+		enabled = true;
 		startCountdown = true;
 	}
 

@@ -1,4 +1,5 @@
 using System;
+using System.Threading.Tasks;
 using Firebase;
 using Firebase.Analytics;
 using UnityEngine;
@@ -19,8 +20,8 @@ public class FirebaseDataController : MonoBehaviour {
         // on failure analytics is never initialized.
         dependencyStatus = FirebaseApp.CheckDependencies();
         if (dependencyStatus != DependencyStatus.Available) {
-            // The continuation may run off the main thread, so InitializeFirebase can run there
-            // too.
+            // The continuation runs on the main thread's context, where InvokeRepeating may be
+            // called.
             FirebaseApp.FixDependenciesAsync().ContinueWith(task => {
                 dependencyStatus = FirebaseApp.CheckDependencies();
                 if (dependencyStatus == DependencyStatus.Available) {
@@ -28,7 +29,7 @@ public class FirebaseDataController : MonoBehaviour {
                 } else {
                     Debug.LogError("Could not resolve all Firebase dependencies: " + dependencyStatus);
                 }
-            });
+            }, TaskScheduler.FromCurrentSynchronizationContext());
         } else {
             InitializeFirebase();
         }

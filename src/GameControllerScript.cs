@@ -188,9 +188,14 @@ public class GameControllerScript : MonoBehaviour
                 else
                     UIManager.ActivateAllMainMenuUI();
             }
-            catch
+            catch (Exception e)
             {
-
+                // An unreadable save is logged and replaced by a fresh one, as when there is none.
+                Debug.LogException(e);
+                gamePref = new GamePref();
+                gamePref.InitializeBoostDurations();
+                letterSystem.GenerateWord();
+                UIManager.ActivateAllMainMenuUI();
             }
         }
         else
@@ -650,9 +655,10 @@ public class GameControllerScript : MonoBehaviour
     {
 
         string today = gamePref.lastLogin;
-        // Convert.ToDateTime returns DateTime.MinValue for a null string, which gives a huge
-        // difference and a new word.
-        DateTime dt = Convert.ToDateTime(today);
+        // A null string, or one the device's current format can't read, gives DateTime.MinValue,
+        // a huge difference and a new word.
+        DateTime dt;
+        DateTime.TryParse(today, out dt);
         DateTime currentDate = DateTime.Now;
 
         //Check whether date changed since last login

@@ -18,10 +18,11 @@ public class HighScoreTable : MonoBehaviour {
 	{
 		languageManager = LanguageManager.Instance;
 		SmartCultureInfo currentLanguage = languageManager.GetDeviceCultureIfSupported();
-		// With no stored language, a supported device culture is applied without storing a key.
-		// This branch then repeats on each poll and neither text is toggled.
+		// With no stored language, a supported device culture is applied and stored, so the next
+		// poll shows the text of that language.
 		if (PlayerPrefs.GetString ("CurrentLanguage") == null || PlayerPrefs.GetString ("CurrentLanguage")==string.Empty) {
 			if (currentLanguage != null) {
+				PlayerPrefs.SetString ("CurrentLanguage", currentLanguage.languageCode == "tr-TR" ? "TR" : "ENG");
 				languageManager.ChangeLanguage (currentLanguage);
 			} else if (Application.systemLanguage == SystemLanguage.Turkish) {
 				SmartCultureInfo cultureTr = new SmartCultureInfo ("tr-TR", "Turkish", "Turkish", false);

@@ -51,8 +51,7 @@ public class MissionManager : MonoBehaviour
         {
             try
             {
-                // Any failure while reading or parsing is swallowed, so missionPlayerPref keeps
-                // whatever value it had before this point.
+                // A failure while reading or parsing is logged and a fresh set is built instead.
                 using (StreamReader reader = new StreamReader(File.Open(Application.persistentDataPath + "/Missions.dat", FileMode.Open)))
                 {
                     missionPlayerPref = JsonUtility.FromJson<MissionPlayerPref>(reader.ReadToEnd());
@@ -70,8 +69,11 @@ public class MissionManager : MonoBehaviour
                     }
                 }
             }
-            catch
+            catch (System.Exception e)
             {
+                Debug.LogException(e);
+                missionPlayerPref = new MissionPlayerPref();
+                CreateMissionSet();
             }
         }
         else

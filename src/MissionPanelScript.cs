@@ -120,6 +120,7 @@ public class MissionPanelScript : MonoBehaviour
         if (missionCase == 0)
         {
             buttonsSkip[x].gameObject.SetActive(false);
+            buttons[x].gameObject.SetActive(true);
             buttons[x].GetComponent<Image>().sprite = tick.GetComponent<Image>().sprite;
         }
         else if (missionCase == 1)

@@ -46,7 +46,7 @@ public class PathDrawSystem : MonoBehaviour
     {
         if (isPlayerDrawing)
         {
-            timer += 1;
+            timer += Time.deltaTime;
             Draw();
             if (timer > drawTime)
             {

@@ -513,10 +513,10 @@ public class PathManager : MonoBehaviour
 		if (boostLength > 0) {
 			int randomIndex = Random.Range (0, boostLength);
 			currentSet.transform.GetChild (randomIndex).GetComponent<Spawner> ().SpawnBoost ();
-			// Redraws until the letter goes on a different spawner than the boost; with only one
-			// spawner this never ends.
+			// Redraws until the letter goes on a different spawner than the boost; a single spawner
+			// gets both.
 			int randomIndex2 = Random.Range (0, boostLength);
-			while (randomIndex == randomIndex2) {
+			while (randomIndex == randomIndex2 && boostLength > 1) {
 				randomIndex2 = Random.Range (0, boostLength);
 			}
 			currentSet.transform.GetChild (randomIndex2).GetComponent<Spawner> ().SpawnLetter ();

@@ -442,9 +442,9 @@ public class PlayerController : MonoBehaviour
                 if(headStartTime<=28){
                     headStartTime+=Time.deltaTime;
                 }
-                // The bar empties over 28 seconds of head start. At 0 s it shows 28 * 0.025 = 0.7,
-                // at 14 s 0.35, and at 28 s 0. It never starts full.
-                headStartBoostBar.GetComponent<Image>().fillAmount = (28-headStartTime)*.0250f;
+                // The bar empties over 28 seconds of head start: full at 0 s, half at 14 s and
+                // empty at 28 s.
+                headStartBoostBar.GetComponent<Image>().fillAmount = (28-headStartTime)/28f;
             }
             if(!tutorialPause)
             {
@@ -463,12 +463,12 @@ public class PlayerController : MonoBehaviour
             if (IsAcceleration && velocity < velocityMax)
                 velocity += acceleration;
             // When acceleration is off, speed drops by 10 per physics step. IsAcceleration
-            // switches back only if velocity lands exactly on velocityMin, for example 50, then
-            // 40, then 30 with velocityMin 30.
+            // switches back once velocity reaches velocityMin or falls below it, for example 50,
+            // then 40, then 30 with velocityMin 30.
             if(!IsAcceleration &&  velocity >velocityMin)
             {
                velocity-=10;
-               if(velocity==velocityMin)
+               if(velocity<=velocityMin)
                 {
                     IsAcceleration=true;
                 }
@@ -929,6 +929,10 @@ public class PlayerController : MonoBehaviour
                                 tutorialIndex=-1;
                                 tutorialPause = false;
                                  PlayerPrefs.SetInt("TutorialIsActive", 1);
+                                if (GameObject.Find("Firebase"))
+                                {
+                                    GameObject.Find("Firebase").GetComponent<FirebaseDataController>().SendData("Tutorial finished");
+                                }
                                 tutorialIsActive = 1;
 
                             }
@@ -1355,7 +1359,7 @@ public class PlayerController : MonoBehaviour
                 int type = collision.gameObject.GetComponent<TypeScript>().type;
 
                 // A TypeScript type of 200 or more marks an obstacle. A shield absorbs one hit and
-                // is used up by it.
+                // is used up by it; a head start passes it, as in the trigger path.
                 if (type >= 200)
                 {
                     if (gotShield)
@@ -1363,7 +1367,7 @@ public class PlayerController : MonoBehaviour
                         collision.gameObject.SetActive(false);
                         GotShieldBoost(false);
                     }
-                    else
+                    else if (!gotHeadstart)
                     {
                         // timeScale is reset first so the crash and the continue screen never run
                         // in slow motion.
@@ -1397,9 +1401,8 @@ public class PlayerController : MonoBehaviour
             {
                 if (gotShield)
                 {
-                    // The picked-up object is moved under the pool's Boosts parent and left
-                    // active.
-                    ResetBoostObject(collider.transform);
+                    // The obstacle hit is hidden, as in the collision path.
+                    collider.gameObject.SetActive(false);
                     GameObject smoke = Instantiate(Resources.Load<GameObject>("HitEffect"),collider.transform.position+(Vector3.up*3), Quaternion.identity);
                     smoke.name="SMOKE";
                     GotShieldBoost(false);
@@ -1642,7 +1645,7 @@ public class PlayerController : MonoBehaviour
         {
             crashedObstacle.SetActive(false);
         }
-        continueplay = true;
+        continueplay = !resume;
         rigidbody.isKinematic = false;
         isPlaying = true;
         isLanded = true;

@@ -37,7 +37,7 @@ public class PreEndScreenTimer : MonoBehaviour
         else
         {
             //make a list of sentence for bad score
-            int random = Random.Range(1, 5);
+            int random = Random.Range(1, 6);
             continueText.text = languageManager.GetTextValue("MESSAGE" + random.ToString());
         }
     }

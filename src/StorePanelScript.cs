@@ -271,8 +271,7 @@ public class StorePanelScript : MonoBehaviour
             UpdateCoin(gameController.gamePref.coinCount, preCoin);
             gameController.gamePref.magnetBoostLevel += 1;
 
-            // Shows just the number, while OpenStorePanel shows the text "Level: N".
-            magnetLevelText.text = gameController.gamePref.magnetBoostLevel.ToString();
+            magnetLevelText.text = "Level: " + gameController.gamePref.magnetBoostLevel;
             // Each magnet level adds 1.5 seconds. Example: five upgrades add 7.5 seconds.
             gameController.gamePref.magnetBoostDuration += 1.5f;
 
@@ -302,7 +301,7 @@ public class StorePanelScript : MonoBehaviour
             gameController.gamePref.coinCount -= coinCost;
             UpdateCoin(gameController.gamePref.coinCount, preCoin);
             gameController.gamePref.coinBoostLevel += 1;
-            coinLevelText.text = gameController.gamePref.coinBoostLevel.ToString();
+            coinLevelText.text = "Level: " + gameController.gamePref.coinBoostLevel;
             // Each coin boost level adds 1.5 seconds to its duration.
             gameController.gamePref.coinBoostDuration += 1.5f;
 
@@ -333,7 +332,7 @@ public class StorePanelScript : MonoBehaviour
             UpdateCoin(gameController.gamePref.coinCount, preCoin);
             gameController.gamePref.invisibleBoostLevel += 1;
 
-            invisibilityLevelText.text = gameController.gamePref.invisibleBoostLevel.ToString();
+            invisibilityLevelText.text = "Level: " + gameController.gamePref.invisibleBoostLevel;
             // Each invisibility level adds 1.5 seconds to its duration.
             gameController.gamePref.invisibleBoostDuration += 1.5f;
 
@@ -365,7 +364,7 @@ public class StorePanelScript : MonoBehaviour
             // duration.
             gameController.gamePref.luckBoostLevel += 1;
 
-            luckLevelText.text = gameController.gamePref.luckBoostLevel.ToString();
+            luckLevelText.text = "Level: " + gameController.gamePref.luckBoostLevel;
             if (gameController.gamePref.luckBoostLevel == 5)
             {
                 ActivateLevel6Button(luckLevelUpgradeButton);

@@ -173,10 +173,10 @@ public class UIManager : MonoBehaviour
         if (PlayerPrefs.GetString("CurrentLanguage") == null || PlayerPrefs.GetString("CurrentLanguage") == string.Empty)
         {
 
-            // The device culture is applied without being stored, so this branch runs again on the
-            // next call until a language is picked with the arrows.
+            // The device culture is applied and stored, so the language button below shows it.
             if (devLanguage != null)
             {
+                PlayerPrefs.SetString("CurrentLanguage", devLanguage.languageCode == "tr-TR" ? "TR" : "ENG");
                 languageManager.ChangeLanguage(devLanguage);
             }
             else

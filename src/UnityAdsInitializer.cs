@@ -59,11 +59,13 @@ public class UnityAdsInitializer : MonoBehaviour
             }
     }
     /// <summary>
-    /// Clearing isAdv makes sure HandleShowResult grants the reward.
+    /// Clearing isAdv makes sure HandleShowResult grants the reward; clearing forContinue keeps an
+    /// earlier continue ad from ending a run when this one is skipped.
     /// </summary>
     public void ShowAdForCoin()
     {
         isAdv = false;
+        forContinue = false;
         forCoin = true;
         if (isReady)
         {
@@ -74,7 +76,7 @@ public class UnityAdsInitializer : MonoBehaviour
     }
     /// <summary>
     /// Polls readiness every physics step; the watch button shows while an ad is ready and the gem
-    /// reward has not yet been claimed.
+    /// reward has not yet been claimed, and hides while none is ready.
     /// </summary>
     void FixedUpdate()
     {
@@ -94,6 +96,7 @@ public class UnityAdsInitializer : MonoBehaviour
         {
             
             isReady = false;
+            watchVideoButton.SetActive(false);
         }
     }
     void HandleShowResult(ShowResult result)
@@ -143,6 +146,11 @@ public class UnityAdsInitializer : MonoBehaviour
                     break;
                 case ShowResult.Failed:
                     Debug.Log("Video failed to show.");
+                    // A continue ad that failed gives the pre-end countdown back.
+                    if (forContinue)
+                    {
+                        GetComponent<GameControllerScript>().preEndPanel.GetComponent<PreEndScreenTimer>().enabled = true;
+                    }
                     break;
             }
         }

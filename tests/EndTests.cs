@@ -89,14 +89,18 @@ public class EndTests
         Assert.NotNull(Host.Unclickable("showAdButton"));
     }
 
-    [Fact]
-    public void ASkippedContinueAdEndsTheRun()
+    [Theory]
+    [InlineData(ShowResult.Skipped, 0f)]
+    [InlineData(ShowResult.Failed, 6f)]
+    public void ASkippedContinueAdEndsTheRunAndAFailedOneLeavesItToTheTimer(ShowResult result, float wait)
     {
         Host host = Runner.Start(obstacles: false);
         Runner.Crash(host);
-        Advertisement.nextResult = ShowResult.Skipped;
+        Advertisement.nextResult = result;
         Assert.True(host.Click("showAdButton"));
         Assert.False(P().isPlaying);
+        Assert.Equal(wait > 0f, Shown("preEndPanel"));
+        Engine.RunSeconds(wait);
         Assert.False(Shown("preEndPanel"));
         Assert.True(Shown("highScorePanel") || Shown("endScreenPanel"));
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -217,6 +218,11 @@ public class RunTests
         Assert.Equal(1, Play.Game().gamePref.headStartBoostCount);
         Assert.True(P().gotHeadstart);
         Assert.True(P().velocity >= 45f);
+        GameObject block = Runner.Ahead(Runner.Make(201), 6f, 1);
+        block.GetComponent<BoxCollider>().isTrigger = false;
+        block.GetComponent<BoxCollider>().size = new Vector3(8f, 1.5f, 1f);
+        Engine.RunSeconds(0.5f);
+        Assert.True(P().isPlaying);
         int place = Runner.Paths().currentPlace;
         for (int frame = 0; frame < 3600 && P().gotHeadstart; frame++) Engine.RunFrame();
         Assert.False(P().gotHeadstart);
@@ -330,6 +336,45 @@ public class RunTests
         });
         Assert.Null(GameObject.Find(hidden));
         Assert.Equal("4321", GameObject.Find(shown).transform.GetChild(1).GetComponent<TextMesh>().text);
+    }
+
+    [Fact]
+    public void WithNoSavedLanguageTheSignFollowsTheDeviceLanguage()
+    {
+        Play.FreshSave();
+        PlayerPrefs.SetInt("ShowComic", 1);
+        PlayerPrefs.SetInt("HighScore", 4321);
+        CultureInfo.CurrentUICulture = new CultureInfo("en-US");
+        Play.Start(1);
+        Engine.RunSeconds(1.5f);
+        Assert.Null(GameObject.Find("signTR"));
+        Assert.Equal("4321", GameObject.Find("signEN").transform.GetChild(1).GetComponent<TextMesh>().text);
+        Assert.Equal("ENG", PlayerPrefs.GetString("CurrentLanguage"));
+    }
+
+    [Fact]
+    public async Task APieceWithOneBoostSpotStillComesAndTheRunGoesOn()
+    {
+        GameObject firstPiece = null;
+        Task run = Task.Run(() =>
+        {
+            Host host = Runner.Start(obstacles: false, setup: () =>
+            {
+                Transform places = Runner.Paths().normalPaths.transform;
+                for (int place = 0; place < places.childCount; place++)
+                    for (int piece = 0; piece < places.GetChild(place).childCount; piece++)
+                    {
+                        Transform sets = places.GetChild(place).GetChild(piece).GetChild(0);
+                        for (int set = 0; set < sets.childCount; set++)
+                            while (sets.GetChild(set).GetChild(2).childCount > 1) UnityEngine.Object.DestroyImmediate(sets.GetChild(set).GetChild(2).GetChild(1).gameObject);
+                    }
+            });
+            firstPiece = Runner.Paths().track.transform.GetChild(0).gameObject;
+            Runner.Play(host, 20f);
+        });
+        Assert.Same(run, await Task.WhenAny(run, Task.Delay(TimeSpan.FromSeconds(60))));
+        Assert.True(P().isPlaying);
+        Assert.False(firstPiece.activeSelf);
     }
 
     [Fact]

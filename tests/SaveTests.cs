@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -28,5 +30,29 @@ public class SaveTests
         Assert.Equal(missions, Play.Missions().missionPlayerPref.selectedMissions.Select(m => m.type * 1000 + m.count).ToList());
         Assert.Equal("OYNA", Play.Text("play"));
         Assert.False(GameObject.Find("MusicManager").GetComponent<AudioSource>().isPlaying);
+    }
+
+    [Fact]
+    public void AnUnreadableSaveStartsAfreshAndADateFromAnotherRegionKeepsTheProgress()
+    {
+        Play.FreshSave();
+        PlayerPrefs.SetInt("ShowComic", 1);
+        File.WriteAllText(Path.Combine(Application.persistentDataPath, "GamePref.dat"), "{\"coinCount\": 12");
+        File.WriteAllText(Path.Combine(Application.persistentDataPath, "Missions.dat"), "{\"selectedMissions\": [");
+        Play.Start(1);
+        Engine.RunSeconds(1f);
+        Assert.Null(Host.Unclickable("playButton"));
+        Assert.Equal(10f, Play.Game().gamePref.magnetBoostDuration);
+        Assert.Equal(3, Play.Missions().missionPlayerPref.selectedMissions.Count);
+
+        CultureInfo before = CultureInfo.CurrentCulture;
+        try
+        {
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            Play.Menu(pref => { pref.coinCount = 4321; pref.lastLogin = "12/31/2026 16:00:00"; });
+            Assert.Null(Host.Unclickable("playButton"));
+            Assert.Equal(4321, Play.Game().gamePref.coinCount);
+        }
+        finally { CultureInfo.CurrentCulture = before; }
     }
 }

@@ -185,9 +185,11 @@ public class SceneryTests
         animations.SetTrigger(animator, "jump");
         Assert.Equal("jump", animator.lastTrigger);
         animations.PauseAnimation(animator);
-        Assert.False(animator.enabled);
+        Assert.Equal(0f, animator.speed);
         animations.ResumeAnimation(animator);
         Assert.True(animator.enabled);
+        Assert.Equal(1f, animator.speed);
+        Assert.Equal(3, animator.GetInteger("state"));
     }
 
     [Fact]

@@ -97,6 +97,11 @@ public class StoreTests
         missions.selectedMissions.Add(new MissionScript { type = 7, key = "MISSIONUPGRADE", parameter = 1, skippable = true });
         missions.selectedMissions.Add(new MissionScript { type = 1, key = "MISSIONJUMP", parameter = 10, skippable = true });
         Host host = Play.Menu(pref => pref.coinCount = 10000, missions);
+        host.Click("missionsButton");
+        Engine.RunSeconds(1f);
+        Assert.Null(GameObject.Find("missionButton1"));
+        host.Click("ShowMenuFromMissions");
+        Engine.RunSeconds(1f);
         host.Click("shopButton");
         host.Click("BuySlowmotion");
         List<MissionScript> selected = Play.Missions().missionPlayerPref.selectedMissions;
@@ -108,5 +113,11 @@ public class StoreTests
         Assert.True(selected[1].completed);
         Assert.Equal("Upgrade a boost 1 times COMPLETED", Play.Text("missionCompleteText"));
         Assert.Equal(0, selected[2].count);
+        host.Click("BackToMainMenuFromStore");
+        Engine.RunSeconds(1f);
+        host.Click("missionsButton");
+        Engine.RunSeconds(1f);
+        Assert.NotNull(GameObject.Find("missionButton1"));
+        Assert.Null(GameObject.Find("missionButton0"));
     }
 }
