@@ -330,7 +330,7 @@ public class GameControllerScript : MonoBehaviour
         //check if high score is new
         if (scoreToDisplay > PlayerPrefs.GetInt("HighScore"))
         {
-            PlayerPrefs.SetInt("HighScore", (int)scoreToDisplay);
+            PlayerPrefs.SetInt("HighScore", scoreToDisplay);
             Debug.Log("new highscore");
             gamePref.highscore = scoreToDisplay;
             newHighscore = true;
@@ -340,7 +340,7 @@ public class GameControllerScript : MonoBehaviour
         endGameKmText.text = playerControllerScript.km.ToString();
 
         // Coins are banked before the panel choice, so both paths keep them.
-        int gainedCoin = (int)playerControllerScript.coinCollected;
+        int gainedCoin = playerControllerScript.coinCollected;
         gamePref.coinCount += gainedCoin;
         endGameCoinText.text = gainedCoin.ToString();
 

@@ -366,7 +366,7 @@ public class PlayerController : MonoBehaviour
                             // The slow-motion power-up has three phases. First, timeScale drops by
                             // timeScaleChange each frame until it reaches minTimeScale. Then a
                             // hold counter runs. Finally, timeScale climbs back to 1.
-                            Time.timeScale += -timeScaleChange;
+                            Time.timeScale -= timeScaleChange;
                             if (Time.timeScale <= minTimeScale)
                             {
                                 timeDeaccelerate = false;
@@ -540,7 +540,7 @@ public class PlayerController : MonoBehaviour
             }
             else if (shouldFly)
             {
-                var playerFlyPos = positionsArray[3].transform.position; ;
+                var playerFlyPos = positionsArray[3].transform.position;
                 transform.position = Vector3.Lerp(transform.position, new Vector3(transform.position.x, playerFlyPos.y, transform.position.z), Time.deltaTime * 6);
                 // The runner only moves up to the flying height. Input is handed back once it is
                 // within 0.2 units, and vertical velocity is zeroed so it does not drift off that
@@ -556,7 +556,7 @@ public class PlayerController : MonoBehaviour
             {
                 // The slide lasts crouchCap (0.75 s) of physics time. After that the collider
                 // returns to standing size.
-                crouchCounter += (Time.fixedDeltaTime);
+                crouchCounter += Time.fixedDeltaTime;
                 if (crouchCounter > crouchCap)
                 {
                     crouchCounter = 0;
@@ -1274,7 +1274,7 @@ public class PlayerController : MonoBehaviour
     }
     void crouchTimer()
     {
-        crouchCounter += (Time.fixedDeltaTime);
+        crouchCounter += Time.fixedDeltaTime;
         if (crouchCounter > crouchCap)
         {
             crouchCounter = 0;

@@ -11,7 +11,7 @@ public class Singleton<Instance> : MonoBehaviour where Instance:  Singleton<Inst
 	public virtual void Awake(){
 		if (isPersistant) {
 			if (!instance) {
-				instance=((Instance)this);
+				instance=(Instance)this;
 			}else{
 				DestroyObject(gameObject);
 			}
@@ -19,7 +19,7 @@ public class Singleton<Instance> : MonoBehaviour where Instance:  Singleton<Inst
 			DontDestroyOnLoad(gameObject);
 		}
 		else {
-			instance=((Instance)this);
+			instance=(Instance)this;
 		}
 		
 	}

@@ -318,7 +318,7 @@ public class UIManager : MonoBehaviour
     {
         yield return new WaitForSeconds(0.1f);
         headstartButton.GetComponent<Image>().color = new Color(1, 1, 1, 1);
-        ((GameObject)headstartButton.transform.GetChild(0).gameObject).GetComponent<Image>().color = new Color(1, 1, 1, 1);
+        headstartButton.transform.GetChild(0).gameObject.GetComponent<Image>().color = new Color(1, 1, 1, 1);
     }
     /// <summary>
     /// Slides the score panels and pause button in, then shows the headstart button first if the
@@ -455,7 +455,7 @@ public class UIManager : MonoBehaviour
         stopBlink = true;
         StopCoroutine("Blink");
         headstartButton.GetComponent<Image>().color = new Color(1, 1, 1, 1);
-        ((GameObject)headstartButton.transform.GetChild(0).gameObject).GetComponent<Image>().color = new Color(1, 1, 1, 1);
+        headstartButton.transform.GetChild(0).gameObject.GetComponent<Image>().color = new Color(1, 1, 1, 1);
         ITweenMove(headstartButton, headstartButton.GetComponent<UIPositionsScript>().startPosition, false);
         ContinueToActivateInGameUIButtons();
     }

@@ -45,7 +45,7 @@ public class curveScript : MonoBehaviour {
             {
                 continue;
             }
-           Vector3 pos=obj.CalcPositionByDistance(xDistance * ((float)i), false);            
+           Vector3 pos=obj.CalcPositionByDistance(xDistance * i, false);            
 
             Debug.Log(pos);
 
