@@ -11,8 +11,7 @@ public class AutoDirectionHeadstartTrigger : MonoBehaviour {
         if (coll.gameObject.GetComponent<LaneDisableScript>())
         {
             // Moves the player to the lane index the LaneDisableScript gives as maxPos.
-            int temp = coll.gameObject.GetComponent<LaneDisableScript>().maxPos;
-            playerScript.positionSelector = temp;
+            playerScript.positionSelector = coll.gameObject.GetComponent<LaneDisableScript>().maxPos;
             playerScript.targetPos = playerScript.positionsArray[playerScript.positionSelector].transform;
         }
         else if (coll.gameObject.GetComponent<TurningPathTriggerScript>())
@@ -23,8 +22,7 @@ public class AutoDirectionHeadstartTrigger : MonoBehaviour {
             // lane 0.
             if (obj.leftTurnPoint && obj.rightTurnPoint)
             {
-                int selector = playerScript.positionSelector;
-                if (selector == 1)
+                if (playerScript.positionSelector == 1)
                 {
                     playerScript.positionSelector = 0;
                     playerScript.targetPos = playerScript.positionsArray[playerScript.positionSelector].transform;

@@ -206,8 +206,7 @@ public class GameControllerScript : MonoBehaviour
             gamePref.InitializeBoostDurations();
             letterSystem.GenerateWord();
             UIManager.ActivateAllMainMenuUI();
-            string version = Application.version;
-            PlayerPrefs.SetString("gameVersion", version);
+            PlayerPrefs.SetString("gameVersion", Application.version);
             Debug.Log(PlayerPrefs.GetString("gameVersion"));
 
         }

@@ -92,11 +92,8 @@ public class LetterSystem : MonoBehaviour
     //Settin word colored until last index and the rest of the word unchanged
     public void WriteChars()
     {
-        string colored = string.Empty;
-        string uncolored = string.Empty;
-        
-        colored = currentWord.Substring(0, letterIndex);
-        uncolored = currentWord.Substring(letterIndex, currentWord.Length-letterIndex);
+        string colored = currentWord.Substring(0, letterIndex);
+        string uncolored = currentWord.Substring(letterIndex, currentWord.Length-letterIndex);
 
         colored = "<color=#ffff00ff>" + colored + "</color>";
 
@@ -106,14 +103,11 @@ public class LetterSystem : MonoBehaviour
 
     public void WriteCharToPanel()
     {
-        string colored = string.Empty;
-        string uncolored = string.Empty;
-
         // The just-collected letter is included: a 5-letter word with letterIndex 2 colors 3
         // letters and leaves 2.
-        colored = currentWord.Substring(0, letterIndex +1);
+        string colored = currentWord.Substring(0, letterIndex +1);
         Debug.Log(colored);
-        uncolored = currentWord.Substring(letterIndex+1, currentWord.Length - (letterIndex+1));
+        string uncolored = currentWord.Substring(letterIndex+1, currentWord.Length - (letterIndex+1));
         Debug.Log(uncolored);
 
         colored = "<color=#ffff00ff>" + colored + "</color>";

@@ -181,10 +181,7 @@ public class MissionManager : MonoBehaviour
         string missionDescription = SelectMissionDescription(mission.type);
 
 
-        string param = mission.parameter.ToString();
-
-
-        missionDescription = missionDescription.Replace("%", param);
+        missionDescription = missionDescription.Replace("%", mission.parameter.ToString());
 
         mission.updatedMissionDescription = missionDescription;
     }

@@ -131,11 +131,8 @@ public class PathManager : MonoBehaviour
 		prevPrevPathType = prevPathType;
 		prevPathType = pathType;
 		pathType = Random.Range (1, 4);
-		int index = 0;
 		while (pathType == prevPrevPathType) {
 			pathType = Random.Range (1, 4);
-			index++;
-
 		}
 
 	}

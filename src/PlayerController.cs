@@ -481,8 +481,7 @@ public class PlayerController : MonoBehaviour
                 // The lane change is a proportional controller. The sideways speed is the
                 // remaining x offset times horizontalSpeed, so a 2-unit gap gives 30 units/s and
                 // shrinks as the runner nears the lane.
-                float cachedVelocityX = (targetPos.localPosition.x - currentPosition.x) * horizontalSpeed;
-                cachedVelocity.x = cachedVelocityX;
+                cachedVelocity.x = (targetPos.localPosition.x - currentPosition.x) * horizontalSpeed;
                 if(!tutorialPause)
                 {
                     rigidbody.velocity=cachedVelocity;

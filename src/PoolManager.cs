@@ -62,10 +62,9 @@ public class PoolManager : MonoBehaviour
 			
 			// The character '1' means there is no letter to spawn.
 			if (spawnedLetter!='1') {
-				int letterValue = spawnedLetter;
 				// Maps 'A' to index 0, using its character code minus 65; only capital letters A
 				// to Z fit the array.
-				GameObject objectToSpawn = alphabet [letterValue - 65].gameObject;
+				GameObject objectToSpawn = alphabet [spawnedLetter - 65];
 				// Each letter object exists once, so a letter already in the scene is not moved.
 				if (objectToSpawn.GetComponent<LetterScript>().inScene==false) {
 					objectToSpawn.GetComponent<LetterScript> ().inScene = true;

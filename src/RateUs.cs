@@ -101,9 +101,8 @@ public class RateUsController : RateUsSingleton<RateUsController>
         }
         else
         {
-            string url = string.Empty;
             // Android store link only, with the app identifier filled in.
-            url = AndroidRatingURI.Replace("{0}", Application.identifier);
+            string url = AndroidRatingURI.Replace("{0}", Application.identifier);
 
             if (!string.IsNullOrEmpty(url))
             {

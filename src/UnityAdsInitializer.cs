@@ -29,9 +29,8 @@ public class UnityAdsInitializer : MonoBehaviour
         isClicked = false;
         // The serialized testMode value is overwritten here, so ads always start in live mode.
         testMode = false;
-        string gameId = null;
         // The Android id is used on every platform.
-        gameId = androidGameId;
+        string gameId = androidGameId;
         if (Advertisement.isSupported && !Advertisement.isInitialized)
         {
             Advertisement.Initialize(gameId, testMode);

@@ -37,8 +37,6 @@ public class curveScript : MonoBehaviour {
 
     void deneme()
     {
-       float distanceBetweenCoins=distance/2;
-
         for (int i = 0; i < (count + 1); i++)
         {
             if (i == 0)
