@@ -16,11 +16,11 @@ public class AutoDirectionHeadstartTrigger : MonoBehaviour {
         }
         else if (coll.gameObject.GetComponent<TurningPathTriggerScript>())
         {
-            TurningPathTriggerScript obj = coll.gameObject.GetComponent<TurningPathTriggerScript>();
+            TurningPathTriggerScript turningTrigger = coll.gameObject.GetComponent<TurningPathTriggerScript>();
 
             // Lanes are 0, 1, 2; at a two-way turn only a player in the middle lane is moved, to
             // lane 0.
-            if (obj.leftTurnPoint && obj.rightTurnPoint)
+            if (turningTrigger.leftTurnPoint && turningTrigger.rightTurnPoint)
             {
                 if (playerScript.positionSelector == 1)
                 {
@@ -28,12 +28,12 @@ public class AutoDirectionHeadstartTrigger : MonoBehaviour {
                     playerScript.targetPos = playerScript.positionsArray[playerScript.positionSelector].transform;
                 }
             }
-            else if (obj.leftTurnPoint)
+            else if (turningTrigger.leftTurnPoint)
             {
                 playerScript.positionSelector = 0;
                 playerScript.targetPos = playerScript.positionsArray[playerScript.positionSelector].transform;
             }
-            else if (obj.rightTurnPoint)
+            else if (turningTrigger.rightTurnPoint)
             {
                 playerScript.positionSelector = 2;
                 playerScript.targetPos = playerScript.positionsArray[playerScript.positionSelector].transform;

@@ -653,15 +653,15 @@ public class GameControllerScript : MonoBehaviour
     public void TimeCheck()
     {
 
-        string today = gamePref.lastLogin;
+        string lastLogin = gamePref.lastLogin;
         // A null string, or one the device's current format can't read, gives DateTime.MinValue,
         // a huge difference and a new word.
-        DateTime dt;
-        DateTime.TryParse(today, out dt);
+        DateTime lastLoginDate;
+        DateTime.TryParse(lastLogin, out lastLoginDate);
         DateTime currentDate = DateTime.Now;
 
         //Check whether date changed since last login
-        int dayDifference = (int)currentDate.Subtract(dt).TotalDays;
+        int dayDifference = (int)currentDate.Subtract(lastLoginDate).TotalDays;
 
         if (dayDifference >= 1)
         {

@@ -29,9 +29,9 @@ public class HighScoreTable : MonoBehaviour {
 				PlayerPrefs.SetString ("CurrentLanguage", "TR");
 				languageManager.ChangeLanguage (cultureTr);
 			} else {
-				SmartCultureInfo cultureTr = new SmartCultureInfo ("en", "Turkish", "Turkish", false);
+				SmartCultureInfo cultureEn = new SmartCultureInfo ("en", "Turkish", "Turkish", false);
 				PlayerPrefs.SetString ("CurrentLanguage", "ENG");
-				languageManager.ChangeLanguage (cultureTr);
+				languageManager.ChangeLanguage (cultureEn);
 			}
 		} else {
 			// Only "TR" and "ENG" show a score; any other stored value leaves both texts

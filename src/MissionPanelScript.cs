@@ -71,18 +71,18 @@ public class MissionPanelScript : MonoBehaviour
     /// <summary>
     /// Skipping costs 200 coins. Nothing happens when the player has fewer.
     /// </summary>
-    public void SkipMissionButton(int x)
+    public void SkipMissionButton(int missionIndex)
     {
         if (gameController.gamePref.coinCount >= 200)
         {
             // Case 1 shows the skip variant, and the lines after it hide both buttons, so a
             // replaced mission shows no skip option, in line with skippable being false.
-            UpdateButton(x, 1);
-            buttons[x].GetComponent<Button>().interactable = false;
-            buttons[x].gameObject.SetActive(false);
-            buttonsSkip[x].gameObject.SetActive(false);
-            missionManager.SkipMission(x);
-            UpdateTextField(x);
+            UpdateButton(missionIndex, 1);
+            buttons[missionIndex].GetComponent<Button>().interactable = false;
+            buttons[missionIndex].gameObject.SetActive(false);
+            buttonsSkip[missionIndex].gameObject.SetActive(false);
+            missionManager.SkipMission(missionIndex);
+            UpdateTextField(missionIndex);
             gameController.gamePref.coinCount -= 200;
         }
     }
@@ -90,44 +90,44 @@ public class MissionPanelScript : MonoBehaviour
     /// <summary>
     /// Assigns languageManager here because SelectMissionDescription in this class reads it.
     /// </summary>
-    void UpdateTextField(int x)
+    void UpdateTextField(int missionIndex)
     {
 		languageManager = LanguageManager.Instance;
-        Debug.Log("Mission index: " + x + "MC: " + missionManager.missionPlayerPref.selectedMissions.Count);
+        Debug.Log("Mission index: " + missionIndex + "MC: " + missionManager.missionPlayerPref.selectedMissions.Count);
 
-        var missionDescription = SelectMissionDescription(missionManager.missionPlayerPref.selectedMissions[x].type);
+        var missionDescription = SelectMissionDescription(missionManager.missionPlayerPref.selectedMissions[missionIndex].type);
 
 
-        txt[x].text = missionManager.missionPlayerPref.selectedMissions[x].updatedMissionDescription;
+        txt[missionIndex].text = missionManager.missionPlayerPref.selectedMissions[missionIndex].updatedMissionDescription;
 
-        if (!missionManager.missionPlayerPref.selectedMissions[x].completed)
+        if (!missionManager.missionPlayerPref.selectedMissions[missionIndex].completed)
         {
 			string tempText = languageManager.GetTextValue("TOGO");
 			// The first child of each text field shows how many are left, e.g. target 150 with
 			// count 40 shows "110" followed by the localized suffix.
-			txt[x].transform.GetChild(0).GetComponent<Text>().text =
-                (missionManager.missionPlayerPref.selectedMissions[x].parameter -
-                 missionManager.missionPlayerPref.selectedMissions[x].count) + " " + tempText; 
+			txt[missionIndex].transform.GetChild(0).GetComponent<Text>().text =
+                (missionManager.missionPlayerPref.selectedMissions[missionIndex].parameter -
+                 missionManager.missionPlayerPref.selectedMissions[missionIndex].count) + " " + tempText; 
         }
         else
         {
-            txt[x].transform.GetChild(0).GetComponent<Text>().text = string.Empty;
+            txt[missionIndex].transform.GetChild(0).GetComponent<Text>().text = string.Empty;
         }
     }
 
-    private void UpdateButton(int x, int missionCase)
+    private void UpdateButton(int missionIndex, int missionCase)
     {
         if (missionCase == 0)
         {
-            buttonsSkip[x].gameObject.SetActive(false);
-            buttons[x].gameObject.SetActive(true);
-            buttons[x].GetComponent<Image>().sprite = tick.GetComponent<Image>().sprite;
+            buttonsSkip[missionIndex].gameObject.SetActive(false);
+            buttons[missionIndex].gameObject.SetActive(true);
+            buttons[missionIndex].GetComponent<Image>().sprite = tick.GetComponent<Image>().sprite;
         }
         else if (missionCase == 1)
         {
-            buttons[x].GetComponent<Image>().sprite = skip.GetComponent<Image>().sprite;
-            buttons[x].gameObject.SetActive(false);
-            buttonsSkip[x].gameObject.SetActive(true);
+            buttons[missionIndex].GetComponent<Image>().sprite = skip.GetComponent<Image>().sprite;
+            buttons[missionIndex].gameObject.SetActive(false);
+            buttonsSkip[missionIndex].gameObject.SetActive(true);
         }
     }
 
@@ -172,15 +172,15 @@ public class MissionPanelScript : MonoBehaviour
         // "<color=#x>AB" becomes the fixed color followed by "AB".
         if (word.Contains(">"))
         {
-            int originalLength = 0;
+            int tagEnd = 0;
             for (int i = 0; i < word.Length; i++)
             {
                 if (word.Substring(i,1) == ">")
                     break;
-                originalLength++;
+                tagEnd++;
             }
 
-            word = "<color=#FF8425FF>" + word.Substring(originalLength+1, word.Length - originalLength - 1);
+            word = "<color=#FF8425FF>" + word.Substring(tagEnd+1, word.Length - tagEnd - 1);
             WordText.text = word;
         }
         else

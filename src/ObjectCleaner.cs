@@ -99,9 +99,9 @@ public class ObjectCleaner : MonoBehaviour
         if (obstacle.transform.childCount > 0)
         {
             int children = obstacle.transform.GetChild(0).childCount;
-            for (int i2 = 0; i2 < children; i2++)
+            for (int i = 0; i < children; i++)
             {
-                obstacle.transform.GetChild(0).GetChild(i2).gameObject.GetComponent<CoinScript>().StopAnimation();
+                obstacle.transform.GetChild(0).GetChild(i).gameObject.GetComponent<CoinScript>().StopAnimation();
             }
         }
     }

@@ -79,13 +79,13 @@ public class PathDrawSystem : MonoBehaviour
 
             if (pathIndex == pathList.Count)
             {
-                float x = Vector3.Distance(transform.position, playerScript.positionsArray[0].transform.position);
-                float y = Vector3.Distance(transform.position, playerScript.positionsArray[1].transform.position);
-                float z = Vector3.Distance(transform.position, playerScript.positionsArray[2].transform.position);
+                float leftLaneDistance = Vector3.Distance(transform.position, playerScript.positionsArray[0].transform.position);
+                float middleLaneDistance = Vector3.Distance(transform.position, playerScript.positionsArray[1].transform.position);
+                float rightLaneDistance = Vector3.Distance(transform.position, playerScript.positionsArray[2].transform.position);
 
 
-                float minimum = Mathf.Min(x, y, z);
-                if (minimum == x)
+                float minimum = Mathf.Min(leftLaneDistance, middleLaneDistance, rightLaneDistance);
+                if (minimum == leftLaneDistance)
                 {
                     Vector3 targetVector = new Vector3(playerScript.positionsArray[0].transform.position.x, transform.position.y, transform.position.z);
                     transform.position = Vector3.Lerp(transform.position, targetVector, 1f);
@@ -93,7 +93,7 @@ public class PathDrawSystem : MonoBehaviour
                     playerScript.positionSelector = 0;
                     playerScript.targetPos = transform;
                 }
-                else if (minimum == y)
+                else if (minimum == middleLaneDistance)
                 {
                     Vector3 targetVector = new Vector3(playerScript.positionsArray[1].transform.position.x, transform.position.y, transform.position.z);
                     transform.position = Vector3.Lerp(transform.position, targetVector, 1f);
@@ -101,7 +101,7 @@ public class PathDrawSystem : MonoBehaviour
                     playerScript.positionSelector = 1;
                     playerScript.targetPos = transform;
                 }
-                else if (minimum == z)
+                else if (minimum == rightLaneDistance)
                 {
                     Vector3 targetVector = new Vector3(playerScript.positionsArray[2].transform.position.x, transform.position.y, transform.position.z);
                     transform.position = Vector3.Lerp(transform.position, targetVector, 1f);

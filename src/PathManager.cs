@@ -326,9 +326,9 @@ public class PathManager : MonoBehaviour
 
 
 
-		int l = track.transform.childCount;
+		int childCount = track.transform.childCount;
 
-		for (int i = 0; i < l; i++) {
+		for (int i = 0; i < childCount; i++) {
 			track.transform.GetChild (0).SetParent (null);
 		}
 		
@@ -421,14 +421,14 @@ public class PathManager : MonoBehaviour
 				innerPath.GetChild (i).GetComponent<ObstacleManager> ().SpawnObjects ();
 			}
 		}
-		Transform innerPath1 = currentPath.GetChild (2);
+		Transform coinGroups = currentPath.GetChild (2);
 		UnityEngine.Debug.Log ("Current Path: " + currentPath.gameObject.name);
-		for (int i = 0; i < innerPath1.childCount; i++) {
-			UnityEngine.Debug.Log ("Inner Path: " + innerPath1.GetChild (i).name);
-			for (int j = 0; j < innerPath1.GetChild (i).GetChild (0).childCount; j++) {
-				innerPath1.GetChild (i).GetChild (0).GetChild (j).gameObject.SetActive (true);
-				if (innerPath1.GetChild (i).GetChild (0).GetChild (j).GetComponent<CoinScript> ()) {
-					innerPath1.GetChild (i).GetChild (0).GetChild (j).GetComponent<CoinScript> ().ResetPosition ();
+		for (int i = 0; i < coinGroups.childCount; i++) {
+			UnityEngine.Debug.Log ("Inner Path: " + coinGroups.GetChild (i).name);
+			for (int j = 0; j < coinGroups.GetChild (i).GetChild (0).childCount; j++) {
+				coinGroups.GetChild (i).GetChild (0).GetChild (j).gameObject.SetActive (true);
+				if (coinGroups.GetChild (i).GetChild (0).GetChild (j).GetComponent<CoinScript> ()) {
+					coinGroups.GetChild (i).GetChild (0).GetChild (j).GetComponent<CoinScript> ().ResetPosition ();
 				}
 			}
 		}
@@ -512,11 +512,11 @@ public class PathManager : MonoBehaviour
 			currentSet.transform.GetChild (randomIndex).GetComponent<Spawner> ().SpawnBoost ();
 			// Redraws until the letter goes on a different spawner than the boost; a single spawner
 			// gets both.
-			int randomIndex2 = Random.Range (0, boostLength);
-			while (randomIndex == randomIndex2 && boostLength > 1) {
-				randomIndex2 = Random.Range (0, boostLength);
+			int letterIndex = Random.Range (0, boostLength);
+			while (randomIndex == letterIndex && boostLength > 1) {
+				letterIndex = Random.Range (0, boostLength);
 			}
-			currentSet.transform.GetChild (randomIndex2).GetComponent<Spawner> ().SpawnLetter ();
+			currentSet.transform.GetChild (letterIndex).GetComponent<Spawner> ().SpawnLetter ();
 		}
 	}
 }

@@ -21,31 +21,31 @@ public class PausePanelScript : MonoBehaviour
 
 
 
-    private void UpdateTextField(int x)
+    private void UpdateTextField(int missionIndex)
     {
 
-        txt[x].text = missionManager.missionPlayerPref.selectedMissions[x].updatedMissionDescription;
-        if (!missionManager.missionPlayerPref.selectedMissions[x].completed)
+        txt[missionIndex].text = missionManager.missionPlayerPref.selectedMissions[missionIndex].updatedMissionDescription;
+        if (!missionManager.missionPlayerPref.selectedMissions[missionIndex].completed)
         {
             string langToGo = languageManager.GetTextValue("TOGO");
-            txt[x].transform.GetChild(0).GetComponent<Text>().text = (missionManager.missionPlayerPref.selectedMissions[x].parameter - missionManager.missionPlayerPref.selectedMissions[x].count) + " " + langToGo;
+            txt[missionIndex].transform.GetChild(0).GetComponent<Text>().text = (missionManager.missionPlayerPref.selectedMissions[missionIndex].parameter - missionManager.missionPlayerPref.selectedMissions[missionIndex].count) + " " + langToGo;
         }
         else
         {
-            txt[x].transform.GetChild(0).GetComponent<Text>().text = string.Empty;
+            txt[missionIndex].transform.GetChild(0).GetComponent<Text>().text = string.Empty;
         }
     }
 
-    private void UpdateButton(int x, int missionCase)
+    private void UpdateButton(int missionIndex, int missionCase)
     {
         if (missionCase == 0)
         {            
-            images[x].SetActive(true);
-            images[x].GetComponent<Image>().sprite = tick.GetComponent<Image>().sprite;
+            images[missionIndex].SetActive(true);
+            images[missionIndex].GetComponent<Image>().sprite = tick.GetComponent<Image>().sprite;
         }
         else if (missionCase == 1)
         {
-            images[x].SetActive(false);
+            images[missionIndex].SetActive(false);
         }
     }
 
@@ -68,16 +68,16 @@ public class PausePanelScript : MonoBehaviour
         string wordPanelText = letterSystem.wordPanelText.text;
         if (wordPanelText.Contains(">"))
         {
-            int x = 0;
+            int tagEnd = 0;
             for (int i = 0; i < wordPanelText.Length; i++)
             {
                 if (wordPanelText.Substring(i, 1) == ">")
                 {
                     break;
                 }
-                x++;
+                tagEnd++;
             }
-            wordPanelText = "<color=#FF8425FF>" + wordPanelText.Substring(x + 1, wordPanelText.Length - x - 1);
+            wordPanelText = "<color=#FF8425FF>" + wordPanelText.Substring(tagEnd + 1, wordPanelText.Length - tagEnd - 1);
             wordText.text = wordPanelText;
         }
         else

@@ -31,8 +31,8 @@ public class PoolManager : MonoBehaviour
 	
 
 		if (objectList.transform.childCount > 0) {
-			int Randomized = Random.Range (0, objectList.transform.childCount);
-			GameObject obj = objectList.transform.GetChild (Randomized).gameObject;
+			int randomIndex = Random.Range (0, objectList.transform.childCount);
+			GameObject obj = objectList.transform.GetChild (randomIndex).gameObject;
 			obj.SetActive (true);
 			obj.transform.position = placeHolder.transform.position;
 			// Parented to the main path's parent so it moves and turns with the track.

@@ -111,10 +111,10 @@ public class StorePanelScript : MonoBehaviour
     }
 
     /// <summary>
-    /// x picks the tab: 0 coins, 1 gems, 2 packages. Any other value still refreshes the prices but
+    /// panelIndex picks the tab: 0 coins, 1 gems, 2 packages. Any other value still refreshes the prices but
     /// leaves panels and button sprites unchanged.
     /// </summary>
-    public void ActivateSubPanel(int x)
+    public void ActivateSubPanel(int panelIndex)
     {
         //get prices of products
         List<Product> store = GetComponent<Purchaser>().productList;
@@ -138,7 +138,7 @@ public class StorePanelScript : MonoBehaviour
         }
 
         //coin package
-        if (x == 0)
+        if (panelIndex == 0)
         {
             panels[0].SetActive(true);
             panels[1].SetActive(false);
@@ -150,7 +150,7 @@ public class StorePanelScript : MonoBehaviour
             buttons[2].GetComponent<Image>().sprite = buttonsDeactivatedImages[2].GetComponent<Image>().sprite;
         }
         //gems package
-        else if (x == 1)
+        else if (panelIndex == 1)
         {
             panels[1].SetActive(true);
             panels[0].SetActive(false);
@@ -160,7 +160,7 @@ public class StorePanelScript : MonoBehaviour
             buttons[2].GetComponent<Image>().sprite = buttonsDeactivatedImages[2].GetComponent<Image>().sprite;
         }
         //package package
-        else if (x == 2)
+        else if (panelIndex == 2)
         {
             panels[2].SetActive(true);
             panels[0].SetActive(false);

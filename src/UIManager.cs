@@ -183,15 +183,15 @@ public class UIManager : MonoBehaviour
             {
                 if (Application.systemLanguage == SystemLanguage.Turkish)
                 {
-                    SmartCultureInfo test = new SmartCultureInfo("tr-TR", "Turkish", "Turkish", false);
+                    SmartCultureInfo cultureTr = new SmartCultureInfo("tr-TR", "Turkish", "Turkish", false);
                     PlayerPrefs.SetString("CurrentLanguage", "TR");
-                    languageManager.ChangeLanguage(test);
+                    languageManager.ChangeLanguage(cultureTr);
                 }
                 else
                 {
-                    SmartCultureInfo test = new SmartCultureInfo("en", "Turkish", "Turkish", false);
+                    SmartCultureInfo cultureEn = new SmartCultureInfo("en", "Turkish", "Turkish", false);
                     PlayerPrefs.SetString("CurrentLanguage", "ENG");
-                    languageManager.ChangeLanguage(test);
+                    languageManager.ChangeLanguage(cultureEn);
                 }
             }
         }
@@ -203,14 +203,14 @@ public class UIManager : MonoBehaviour
             {
                 case "TR":
                  {
-                        SmartCultureInfo test = new SmartCultureInfo("tr-TR", "Turkish", "Turkish", false);
-                        languageManager.ChangeLanguage(test);
+                        SmartCultureInfo cultureTr = new SmartCultureInfo("tr-TR", "Turkish", "Turkish", false);
+                        languageManager.ChangeLanguage(cultureTr);
                         break;
                  }
                     
                 case "ENG":
-                    SmartCultureInfo test2 = new SmartCultureInfo("en", "Turkish", "Turkish", false);
-                    languageManager.ChangeLanguage(test2);
+                    SmartCultureInfo cultureEn = new SmartCultureInfo("en", "Turkish", "Turkish", false);
+                    languageManager.ChangeLanguage(cultureEn);
                     break;
                 default:
                     break;
@@ -361,7 +361,7 @@ public class UIManager : MonoBehaviour
 
         int slowMoCount = gameContoller.gamePref.slowMotionBoostCount;
         int shieldCount = gameContoller.gamePref.shieldBoostCount;
-        int coinCount = gameContoller.gamePref.coinBoostCount;
+        int coinBoostCount = gameContoller.gamePref.coinBoostCount;
 
 
 
@@ -383,10 +383,10 @@ public class UIManager : MonoBehaviour
         {
             shieldButton.SetActive(false);
         }
-        if (coinCount > 0)
+        if (coinBoostCount > 0)
         {
             coinDoublerButton.SetActive(true);
-            coinDoublerButton.transform.GetChild(0).GetChild(0).gameObject.GetComponent<Text>().text = coinCount.ToString();
+            coinDoublerButton.transform.GetChild(0).GetChild(0).gameObject.GetComponent<Text>().text = coinBoostCount.ToString();
         }
         else
         {

@@ -9,7 +9,7 @@ public class curveScript : MonoBehaviour {
     public int count;
     private int countTemp=1;
 
-    private float xDistance;
+    private float coinSpacing;
     bool flag1 = true;
 
     public GameObject coin;
@@ -23,10 +23,10 @@ public class curveScript : MonoBehaviour {
         if (count!=0)
         {
             clear();
-            xDistance = distance / (count + 1);
+            coinSpacing = distance / (count + 1);
 
             
-            deneme();
+            PlaceCoins();
         }
         else
         {
@@ -35,7 +35,7 @@ public class curveScript : MonoBehaviour {
         
     }
 
-    void deneme()
+    void PlaceCoins()
     {
         for (int i = 0; i < (count + 1); i++)
         {
@@ -43,7 +43,7 @@ public class curveScript : MonoBehaviour {
             {
                 continue;
             }
-           Vector3 pos=obj.CalcPositionByDistance(xDistance * i, false);            
+           Vector3 pos=obj.CalcPositionByDistance(coinSpacing * i, false);            
 
             Debug.Log(pos);
 
