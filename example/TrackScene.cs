@@ -372,7 +372,7 @@ public static partial class Scenes
         GameObject water = Thing("Water", null, new Vector3(-20f, -1f, 100f));
         water.AddComponent<MeshRenderer>();
         water.AddComponent<RiverOffset>().target = new Vector2(0f, 0.1f);
-        Thing("SpinningProp", null, new Vector3(8f, 2f, 30f)).AddComponent<deneme2>();
+        Thing("SpinningProp", null, new Vector3(8f, 2f, 30f)).AddComponent<XAxisSpinner>();
         CameraFollower follower = Thing("Skyline", null, new Vector3(0f, 20f, 200f)).AddComponent<CameraFollower>();
         follower.distance = 200;
         follower.mainCamera = camera;

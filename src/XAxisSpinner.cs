@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Spins this object one full turn about x per loop, repeating forever.
 /// </summary>
-public class deneme2 : MonoBehaviour
+public class XAxisSpinner : MonoBehaviour
 {
 
     // Use this for initialization
