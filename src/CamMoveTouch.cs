@@ -183,7 +183,7 @@ public class CamMoveTouch : MonoBehaviour
         }
         else if (newPosY > (camStartRotX + maxCamRot))
         {
-            newPosY = (camStartRotX) + maxCamRot;
+            newPosY = camStartRotX + maxCamRot;
         }
 
 

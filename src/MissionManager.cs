@@ -154,7 +154,7 @@ public class MissionManager : MonoBehaviour
 
         // Needs a non-empty pool; after three selections and one skip per slot, the database needs
         // at least six entries.
-        int newIndex = UnityEngine.Random.Range(0, missionPlayerPref.availableMissions.Count);
+        int newIndex = Random.Range(0, missionPlayerPref.availableMissions.Count);
         MissionScript newMission = missionPlayerPref.availableMissions[newIndex];
 
         newMission.skippable = false;

@@ -88,14 +88,12 @@ public class MissionPanelScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Assigns languageManager here because SelectMissionDescription in this class reads it.
+    /// Assigns languageManager here because the "to go" label below reads it.
     /// </summary>
     void UpdateTextField(int missionIndex)
     {
 		languageManager = LanguageManager.Instance;
         Debug.Log("Mission index: " + missionIndex + "MC: " + missionManager.missionPlayerPref.selectedMissions.Count);
-
-        var missionDescription = SelectMissionDescription(missionManager.missionPlayerPref.selectedMissions[missionIndex].type);
 
 
         txt[missionIndex].text = missionManager.missionPlayerPref.selectedMissions[missionIndex].updatedMissionDescription;
