@@ -29,9 +29,9 @@ public class CreditsController : MonoBehaviour {
 	// Update is called once per frame
 	void LateUpdate () {
 
-		Vector2 tmp = creditText.GetComponent<RectTransform>().anchoredPosition;
+		Vector2 anchoredPosition = creditText.GetComponent<RectTransform>().anchoredPosition;
 		
-		creditText.GetComponent<RectTransform>().anchoredPosition = new Vector2 (tmp.x, tmp.y+ Time.deltaTime*speed);
+		creditText.GetComponent<RectTransform>().anchoredPosition = new Vector2 (anchoredPosition.x, anchoredPosition.y+ Time.deltaTime*speed);
 
 
 		// downPointInner must move with the credits (for example as a child) or this check never

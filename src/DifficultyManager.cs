@@ -24,19 +24,19 @@ public class DifficultyManager : MonoBehaviour
     {
         // Each child of the root is one difficulty tier, and each tier's children are the path
         // prefabs to pick from.
-        GameObject tempPaths = normalDifficultyPaths.transform.GetChild(currentDifficulty).gameObject;
+        GameObject tierPaths = normalDifficultyPaths.transform.GetChild(currentDifficulty).gameObject;
         // With int arguments the max is exclusive, so this picks any path of the tier.
-        int randomIndex = Random.Range(0, tempPaths.transform.childCount);
+        int randomIndex = Random.Range(0, tierPaths.transform.childCount);
 
-        return tempPaths.transform.GetChild(randomIndex).gameObject;
+        return tierPaths.transform.GetChild(randomIndex).gameObject;
     }
 
     public GameObject GetLaneSwitchDiffPath()
     {
-        GameObject tempPaths = laneSwitchDifficultyPaths.transform.GetChild(currentDifficulty).gameObject;
-        int randomIndex = Random.Range(0, tempPaths.transform.childCount);
+        GameObject tierPaths = laneSwitchDifficultyPaths.transform.GetChild(currentDifficulty).gameObject;
+        int randomIndex = Random.Range(0, tierPaths.transform.childCount);
 
-        return tempPaths.transform.GetChild(randomIndex).gameObject;
+        return tierPaths.transform.GetChild(randomIndex).gameObject;
     }
 
     public void ChangeDifficulty()

@@ -100,12 +100,12 @@ public class MissionPanelScript : MonoBehaviour
 
         if (!missionManager.missionPlayerPref.selectedMissions[missionIndex].completed)
         {
-			string tempText = languageManager.GetTextValue("TOGO");
+			string langToGo = languageManager.GetTextValue("TOGO");
 			// The first child of each text field shows how many are left, e.g. target 150 with
 			// count 40 shows "110" followed by the localized suffix.
 			txt[missionIndex].transform.GetChild(0).GetComponent<Text>().text =
                 (missionManager.missionPlayerPref.selectedMissions[missionIndex].parameter -
-                 missionManager.missionPlayerPref.selectedMissions[missionIndex].count) + " " + tempText; 
+                 missionManager.missionPlayerPref.selectedMissions[missionIndex].count) + " " + langToGo; 
         }
         else
         {
