@@ -188,8 +188,8 @@ public class MissionManager : MonoBehaviour
 
     private string SelectMissionDescription(int missionType)
     {
-        // These type numbers must match ActivateChecker, DeactivateChecker and the copy in
-        // MissionPanelScript. An unknown type gives an empty description.
+        // These type numbers must match ActivateChecker and DeactivateChecker. An unknown type
+        // gives an empty description.
         switch (missionType)
         {
             case 1:

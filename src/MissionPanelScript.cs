@@ -34,40 +34,6 @@ public class MissionPanelScript : MonoBehaviour
         gameController = GetComponent<GameControllerScript>();
     }
 
-    private string SelectMissionDescription(int missionType)
-    {
-        switch (missionType)
-        {
-            case 1:
-                return languageManager.GetTextValue("MISSIONJUMP");
-            case 2:
-                return languageManager.GetTextValue("MISSIONRUN");
-            case 3:
-                return languageManager.GetTextValue("MISSIONFLY");
-            case 4:
-                return languageManager.GetTextValue("MISSIONCOLLECT");
-            case 5:
-                return languageManager.GetTextValue("MISSIONINVISIBLE");
-            case 6:
-                return languageManager.GetTextValue("MISSIONBUY"); 
-            case 7:
-                return languageManager.GetTextValue("MISSIONUPGRADE");
-            case 8:
-                return languageManager.GetTextValue("MISSIONSLIDE");
-            case 9:
-                return languageManager.GetTextValue("MISSIONMAGNET");
-            case 10:
-                return languageManager.GetTextValue("MISSIONSLOW");
-            case 11:
-                return languageManager.GetTextValue("MISSIONSHIELD");
-            case 12:
-                return languageManager.GetTextValue("MISSIONBLACK");
-            default:
-                return string.Empty;
-        }
-    }
-
-
     /// <summary>
     /// Skipping costs 200 coins. Nothing happens when the player has fewer.
     /// </summary>
